@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Defines <see cref="SteamManager" />.
+/// </summary>
+[DisallowMultipleComponent]
+public class SteamManager : MonoBehaviour
+{
+}
