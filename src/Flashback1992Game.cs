@@ -2607,11 +2607,19 @@ public class Flashback1992Game : Singleton<Flashback1992Game>
 
     public void activateControlMapper()
     {
+        if (m_controlmapperObject != null)
+        {
+            m_controlMapper = m_controlmapperObject.GetComponent<ControlMapper>();
+        }
   	}
 
 	public void openControlMapper()
 	{
-		
+		if (m_controlMapper != null)
+		{
+			m_controlMapper.Open();
+			m_controlMapperOpened = true;
+		}
 	}
 
     /// <summary>

@@ -75,6 +75,16 @@ public class OptionItem
 /// </summary>
 public class OptionsManager : Singleton<OptionsManager>
 {
+    /// <summary>
+    /// Indices of the game's m_levelMax and the engine's difficulty values.
+    /// </summary>
+    public enum DifficultyLevels
+    {
+        Easy = 0,
+        Normal = 1,
+        Difficult = 2
+    }
+
     List<OptionItem> m_optionList = new List<OptionItem>();
 
 
@@ -104,6 +114,7 @@ public class OptionsManager : Singleton<OptionsManager>
         m_optionList.Add(new OptionItem("Game_DifficultyLevel", 1, OnGameDifficultyChanged));
         m_optionList.Add(new OptionItem("Rewind_mode", true, OnRewindModeChanged));
         m_optionList.Add(new OptionItem("Tutorials", true, OnTutorialsChanged));
+        m_optionList.Add(new OptionItem("ModernTouchMode", false, OnModernTouchModeChanged));
 
         m_optionList.Add(new OptionItem("Sound_SfxVolume", 1f, OnSfxVolumeChanged));
         m_optionList.Add(new OptionItem("Sound_MusicVolume", 1f, OnMusicVolumeChanged));

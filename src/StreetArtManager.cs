@@ -133,7 +133,7 @@ public class StreetArtManager : Singleton<StreetArtManager>
         // Catched item code
         if (!m_editorMode)
         {
-            if (m_game.m_state == Flashback1992Game.GameState.kStateGamePlay)
+            if (m_game.m_state == Flashback1992Game.GameState.kStateGame)
             {
                 for (int i = 0; i < m_streetArtlist.m_list.Count; i++)
                 {
@@ -181,7 +181,7 @@ public class StreetArtManager : Singleton<StreetArtManager>
         // Check if jump of level
         if (m_game.m_state != m_lastState)
         {
-            if (m_game.m_state == Flashback1992Game.GameState.kStateGamePlay)
+            if (m_game.m_state == Flashback1992Game.GameState.kStateGame)
             {
                 refreshAsctiveList(level, currenPlayerLocation);
             }

@@ -57,7 +57,7 @@ public class TouchTutorialManager : MonoBehaviour {
 
         // Polls each frame until play begins, then waits m_timeBeforStart more before hints may
         // show.
-        while (m_game.m_state != Flashback1992Game.gameState.play) {
+        while (m_game.m_state != Flashback1992Game.GameState.kStateGame) {
             yield return new WaitForEndOfFrame();
         }
 
@@ -72,7 +72,7 @@ public class TouchTutorialManager : MonoBehaviour {
             // Hints are for modern touch mode only and need the tutorial option on.
             if (m_game.m_classicTouchInput == false 
                 && m_game.m_tutorialIsEnabled == true) {
-                if (m_game.m_state == Flashback1992Game.gameState.play) {
+                if (m_game.m_state == Flashback1992Game.GameState.kStateGame) {
                     if (m_currentTouchItem == null) {
                         // With the 5s default, a hint shown at 20s lets the next show only after
                         // 25s.

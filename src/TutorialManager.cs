@@ -79,7 +79,7 @@ public class TutorialManager : Singleton<TutorialManager> {
 		if (m_active && Singleton<Flashback1992Game>.Instance.m_classicTouchInput)
 		{
 			Flashback1992Game.GameState state = m_game.PM_GetGameState();
-			if (state == Flashback1992Game.GameState.Gameplay)
+			if (state == Flashback1992Game.GameState.kStateGame)
 			{
                 // Re-applies the input lock each gameplay frame while any hint is still on screen,
                 // since it is released outside gameplay below.
@@ -199,7 +199,7 @@ public class TutorialManager : Singleton<TutorialManager> {
         yield return new WaitForSeconds(item.m_displayDelay);
 		Flashback1992Game.GameState state = m_game.PM_GetGameState();
 		// Waits only one extra frame; the hint is shown afterwards whatever the game state is.
-		if (state != Flashback1992Game.GameState.Gameplay)
+		if (state != Flashback1992Game.GameState.kStateGame)
 		{
 			// try again at the next frame
 			yield return new WaitForEndOfFrame();

@@ -32,7 +32,7 @@ public class UIDisplaySelector : MonoBehaviour
                     m_objectToControl.SetActive(true);
                 } else if (difficulty == 2 && m_displayType == UIDisplayType.Difficulty_Difficult) {
                     m_objectToControl.SetActive(true);
-                } else if (difficulty == 0 && m_displayType == UIDisplayType.Difficulty_Beginner) {
+                } else if (difficulty == 0 && m_displayType == UIDisplayType.Difficulty_Easy) {
                     m_objectToControl.SetActive(true);
                 } else {
                     m_objectToControl.SetActive(false);

@@ -1,0 +1,17 @@
+// Stands in for Unity's ScriptableObject: a data object; CreateInstance sends Awake and OnEnable.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Messages.Send(so, "Awake");
+            Messages.Send(so, "OnEnable");
+            return so;
+        }
+    }
+}
