@@ -322,8 +322,8 @@ public class CollisionGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases every key. A finger still down starts its drag again from where it is and no
-    /// longer flicks; a held action touch stays held.
+    /// Releases every key. A finger still down starts its drag again from where it is, a flick it
+    /// already made is spent, and a held action touch stays held.
     /// </summary>
     public void resetAll()
     {
@@ -340,6 +340,10 @@ public class CollisionGrid : MonoBehaviour
         foreach (TrackedTouch t in m_touches)
         {
             t.m_origin = t.m_last;
+            if (!t.m_action)
+            {
+                t.m_flick = 0;
+            }
             t.m_flickUsed = t.m_flick != 0;
         }
         m_tapEnd = 0f;

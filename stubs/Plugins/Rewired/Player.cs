@@ -37,11 +37,16 @@ namespace Rewired
         public string name { get { return m_name; } }
         public ControllerHelper controllers { get { return m_controllers; } }
 
-        /// <summary>True while the action is held, and in the frame of a press released at once.</summary>
+        /// <summary>True while the action is held (a press released before a frame saw it is held for one frame).</summary>
         public bool GetButton(string actionName)
         {
             ActionState state = Find(actionName);
-            return state != null && (state.m_heldBy.Count > 0 || state.m_downFrame == ReInput.CurrentFrame);
+            if (state == null)
+            {
+                return false;
+            }
+            int frame = ReInput.CurrentFrame;
+            return state.m_heldBy.Count > 0 || (state.m_downFrame <= frame && frame < state.m_upFrame);
         }
 
         public bool GetButtonDown(string actionName)
@@ -94,13 +99,24 @@ namespace Rewired
                 state.m_heldBy.Remove(controller);
             }
             bool isHeld = state.m_heldBy.Count > 0;
+            int frame = ReInput.InputFrame;
             if (isHeld && !wasHeld)
             {
-                state.m_downFrame = ReInput.InputFrame;
+                if (state.m_upFrame >= frame)
+                {
+                    // Released and pressed again before a frame saw the release: the press goes on.
+                    state.m_upFrame = -1;
+                }
+                else
+                {
+                    state.m_downFrame = frame;
+                }
             }
             else if (wasHeld && !isHeld)
             {
-                state.m_upFrame = ReInput.InputFrame;
+                // A press released before any frame saw it is seen for one frame, then its release
+                // in the next, so a script never gets the down and the up in the same frame.
+                state.m_upFrame = System.Math.Max(frame, state.m_downFrame + 1);
             }
         }
 

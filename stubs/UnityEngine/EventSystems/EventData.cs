@@ -13,14 +13,9 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        readonly EventSystem m_eventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_eventSystem = eventSystem;
         }
-
-        public GameObject selectedObject { get { return m_eventSystem != null ? m_eventSystem.currentSelectedGameObject : null; } }
     }
 
     /// <summary>The host fills it when it clicks or taps: clickTime is the Time.unscaledTime of the click.</summary>
@@ -31,7 +26,6 @@ namespace UnityEngine.EventSystems
         }
 
         public float clickTime { get; set; }
-        public int clickCount { get; set; }
         public Vector2 position { get; set; }
     }
 

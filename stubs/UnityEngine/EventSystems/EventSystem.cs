@@ -16,19 +16,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>The first enabled EventSystem (as Unity: the earliest enabled); null when none.</summary>
-        public static EventSystem current
-        {
-            get { return s_systems.Count > 0 ? s_systems[0] : null; }
-            set
-            {
-                int index = s_systems.IndexOf(value);
-                if (index >= 0)
-                {
-                    s_systems.RemoveAt(index);
-                    s_systems.Insert(0, value);
-                }
-            }
-        }
+        public static EventSystem current { get { return s_systems.Count > 0 ? s_systems[0] : null; } }
 
         /// <summary>The selected object; reads null once it has been destroyed.</summary>
         public GameObject currentSelectedGameObject { get { return m_currentSelected != null ? m_currentSelected : null; } }

@@ -97,11 +97,6 @@ namespace UnityEngine
             }
             Texture.CopyScaled(source, dest);
         }
-
-        public static void Blit(Texture source, RenderTexture dest)
-        {
-            Blit(source, dest, null);
-        }
     }
 
     public static class GL

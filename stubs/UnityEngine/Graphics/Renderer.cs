@@ -6,7 +6,8 @@ namespace UnityEngine
     {
         bool m_enabled = true;
         Material m_sharedMaterial;
-        bool m_ownsMaterial;
+        // Not copied by Instantiate: a copy makes its own material on first use, as in Unity.
+        [System.NonSerialized] bool m_ownsMaterial;
 
         public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 

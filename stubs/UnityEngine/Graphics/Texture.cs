@@ -87,11 +87,7 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         TextureFormat m_format;
-        GCHandle m_pin;
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
-        {
-        }
+        [NonSerialized] GCHandle m_pin;
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
@@ -107,8 +103,6 @@ namespace UnityEngine
                 m_pin.Free();
             }
         }
-
-        public TextureFormat format { get { return m_format; } }
 
         /// <summary>
         /// The address of the pixel memory, pinned for the texture's life: the native engine draws
@@ -140,10 +134,10 @@ namespace UnityEngine
             }
             byte[] bytes = new byte[size];
             Marshal.Copy(data, bytes, 0, size);
-            LoadRawTextureData(bytes);
+            LoadRaw(bytes);
         }
 
-        public void LoadRawTextureData(byte[] data)
+        void LoadRaw(byte[] data)
         {
             int count = m_width * m_height;
             int bpp = m_format == TextureFormat.RGB24 ? 3 : 4;
@@ -235,7 +229,6 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         static RenderTexture s_active;
-        RenderTextureFormat m_format;
 
         static RenderTexture()
         {
@@ -245,13 +238,10 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             Allocate(width, height);
-            m_format = format;
             name = string.Empty;
         }
 
         /// <summary>Where ReadPixels reads from when set; null means the screen.</summary>
         public static RenderTexture active { get { return s_active; } set { s_active = value; } }
-
-        public RenderTextureFormat format { get { return m_format; } }
     }
 }

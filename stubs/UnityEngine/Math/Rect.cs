@@ -23,16 +23,8 @@ namespace UnityEngine
         public float y { get { return m_y; } set { m_y = value; } }
         public float width { get { return m_width; } set { m_width = value; } }
         public float height { get { return m_height; } set { m_height = value; } }
-        public float xMin { get { return m_x; } }
-        public float yMin { get { return m_y; } }
-        public float xMax { get { return m_x + m_width; } }
-        public float yMax { get { return m_y + m_height; } }
-        public Vector2 size { get { return new Vector2(m_width, m_height); } }
-        public Vector2 center { get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); } }
 
-        public static bool operator ==(Rect a, Rect b) { return a.m_x == b.m_x && a.m_y == b.m_y && a.m_width == b.m_width && a.m_height == b.m_height; }
-        public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-        public bool Equals(Rect other) { return this == other; }
+        public bool Equals(Rect other) { return m_x == other.m_x && m_y == other.m_y && m_width == other.m_width && m_height == other.m_height; }
         public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }
         public override int GetHashCode() { return HashCode.Combine(m_x, m_y, m_width, m_height); }
         public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height); }

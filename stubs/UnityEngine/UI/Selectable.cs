@@ -11,11 +11,6 @@ namespace UnityEngine.UI
 
         public bool interactable { get { return m_interactable; } set { m_interactable = value; } }
 
-        public virtual bool IsInteractable()
-        {
-            return m_interactable;
-        }
-
         /// <summary>Makes this object the EventSystem's selection (nothing without an EventSystem).</summary>
         public virtual void Select()
         {
@@ -42,7 +37,7 @@ namespace UnityEngine.UI
         /// <summary>A click invokes onClick when the button is active, enabled and interactable.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive() || !interactable)
             {
                 return;
             }

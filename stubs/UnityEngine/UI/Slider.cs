@@ -41,11 +41,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
-        }
-
         void Set(float input, bool sendCallback)
         {
             float v = Mathf.Clamp(input, m_minValue, m_maxValue);

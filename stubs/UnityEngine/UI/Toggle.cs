@@ -22,7 +22,7 @@ namespace UnityEngine.UI
         /// <summary>Setting it to a new value fires onValueChanged with that value.</summary>
         public bool isOn { get { return m_isOn; } set { Set(value, true); } }
 
-        public void SetIsOnWithoutNotify(bool value)
+        internal void SetIsOnWithoutNotify(bool value)
         {
             Set(value, false);
         }
@@ -97,7 +97,7 @@ namespace UnityEngine.UI
         /// <summary>A click flips the toggle when it is active and interactable.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!IsActive() || !IsInteractable())
+            if (!IsActive() || !interactable)
             {
                 return;
             }
@@ -108,7 +108,8 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         bool m_allowSwitchOff;
-        readonly List<Toggle> m_toggles = new List<Toggle>();
+        // Rebuilt by the toggles as they are enabled, so a copy starts empty.
+        [NonSerialized] readonly List<Toggle> m_toggles = new List<Toggle>();
 
         public bool allowSwitchOff { get { return m_allowSwitchOff; } set { m_allowSwitchOff = value; } }
 

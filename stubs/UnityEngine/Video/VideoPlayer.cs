@@ -31,7 +31,7 @@ namespace UnityEngine.Video
     /// Play() on a url whose file is missing plays nothing and, MissingFileDelay seconds of
     /// Time.time later, raises loopPointReached (so what waits for the end goes on). A url whose
     /// file exists is prepared, started, and plays for SimulatedLength seconds of Time.time, then
-    /// raises loopPointReached and stops (or starts over when isLooping). Nothing is drawn. The
+    /// raises loopPointReached and stops. Nothing is drawn. The
     /// player's Update, run by the player loop, moves it on.
     /// </summary>
     public class VideoPlayer : Behaviour
@@ -63,7 +63,6 @@ namespace UnityEngine.Video
 
         public bool playOnAwake { get; set; } = true;
         public bool waitForFirstFrame { get; set; } = true;
-        public bool isLooping { get; set; }
         public VideoRenderMode renderMode { get; set; } = VideoRenderMode.MaterialOverride;
         public Renderer targetMaterialRenderer { get; set; }
         public RenderTexture targetTexture { get; set; }
@@ -85,9 +84,6 @@ namespace UnityEngine.Video
 
         public bool isPlaying { get { return m_state == State.Playing; } }
         public bool isPrepared { get { return m_state == State.Prepared || m_state == State.Playing; } }
-
-        /// <summary>Seconds played.</summary>
-        public double time { get { return m_position; } }
 
         public void EnableAudioTrack(ushort trackIndex, bool enabled)
         {
@@ -201,18 +197,10 @@ namespace UnityEngine.Video
                     m_position = Time.time - m_startTime;
                     if (m_position >= SimulatedLength)
                     {
-                        if (isLooping)
-                        {
-                            m_position = 0f;
-                            m_startTime = Time.time;
-                        }
-                        else
-                        {
-                            // Played to the end: a later Play() starts from the beginning.
-                            m_state = State.Prepared;
-                            m_playRequested = false;
-                            m_position = 0f;
-                        }
+                        // Played to the end: a later Play() starts from the beginning.
+                        m_state = State.Prepared;
+                        m_playRequested = false;
+                        m_position = 0f;
                         loopPointReached?.Invoke(this);
                     }
                     break;
