@@ -1,0 +1,68 @@
+// Base of the tests: each test starts from a reset world and a reset engine, with its own
+// persistent-data folder, boots the example's scenes as the start does, and ends by resetting.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    protected readonly Host m_host = new Host();
+    protected readonly string m_dataPath = Path.Combine(Path.GetTempPath(), "fbtest-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(m_dataPath);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_dataPath);
+        PlayerLoop.Reset();
+        m_host.Engine("reset");
+        Scenes.Register();
+        m_host.LoadFirstScene();
+    }
+
+    /// <summary>Runs the boot until the Flashback scene is the only one and the engine is at its menu.</summary>
+    protected void Boot()
+    {
+        for (int i = 0; i < 300 && !(PlayerLoop.LoadedScenes.Length == 1 && PlayerLoop.LoadedScenes[0] == Scenes.Flashback); i++)
+        {
+            m_host.Frames(1);
+        }
+        Assert.Equal(new[] { Scenes.Flashback }, PlayerLoop.LoadedScenes);
+    }
+
+    protected static Flashback1992Game Game
+    {
+        get { return Flashback1992Game.Instance; }
+    }
+
+    /// <summary>The engine stand-in's state, from its `show` line.</summary>
+    protected Dictionary<string, string> EngineState()
+    {
+        Dictionary<string, string> values = new Dictionary<string, string>();
+        foreach (string pair in m_host.Engine("show").Split(' '))
+        {
+            int eq = pair.IndexOf('=');
+            if (eq > 0)
+            {
+                values[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+            }
+        }
+        return values;
+    }
+
+    protected int EngineInt(string key)
+    {
+        return int.Parse(EngineState()[key]);
+    }
+
+    public void Dispose()
+    {
+        PlayerLoop.Reset();
+        m_host.Engine("reset");
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+        Directory.Delete(m_dataPath, true);
+    }
+}
