@@ -90,7 +90,7 @@ public class Host
                 Frames(ParseInt(Word(words, 1)));
                 break;
             case "press":
-                Press(Word(words, 1));
+                Press(Word(words, 1), words.Count > 2 ? ParseFloat(Word(words, 2)) : 1f);
                 break;
             case "release":
                 Release(Word(words, 1));
@@ -154,15 +154,17 @@ public class Host
         }
     }
 
-    /// <summary>Presses an action on the keyboard, through Rewired.</summary>
-    public void Press(string action)
+    /// <summary>Presses an action on the keyboard, through Rewired; an axis action (Horizontal) is held at the value given.</summary>
+    public void Press(string action, float axis = 1f)
     {
         ReInput.StandIn.Press(action);
+        ReInput.StandIn.SetAxis(action, axis);
     }
 
     public void Release(string action)
     {
         ReInput.StandIn.Release(action);
+        ReInput.StandIn.SetAxis(action, 0f);
     }
 
     /// <summary>The joystick of that hardware GUID becomes the active controller (plugged in first if it is not).</summary>
@@ -259,7 +261,7 @@ public class Host
                 return;
             }
         }
-        GameObject go = GameObject.Find(name);
+        GameObject go = FindActive(name);
         if (go != null && go.GetComponent<Button>() != null)
         {
             ClickObject(go);
@@ -378,7 +380,14 @@ public class Host
         {
             throw new HostError("no screenshot was taken");
         }
-        File.WriteAllBytes(file, png);
+        try
+        {
+            File.WriteAllBytes(file, png);
+        }
+        catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+        {
+            throw new HostError("cannot write " + file + ": " + e.Message);
+        }
         Say("shot " + file + " (" + UnityEngine.Screen.width + "x" + UnityEngine.Screen.height + ", " + png.Length + " bytes)");
     }
 
@@ -434,12 +443,31 @@ public class Host
 
     static GameObject Find(string name)
     {
-        GameObject go = GameObject.Find(name);
+        GameObject go = FindActive(name);
         if (go == null)
         {
             throw new HostError("no active object '" + name + "'");
         }
         return go;
+    }
+
+    /// <summary>An active object by name or path; NAME#N is the Nth active object of that name (copies of one prefab).</summary>
+    static GameObject FindActive(string name)
+    {
+        int hash = name.LastIndexOf('#');
+        int nth;
+        if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out nth))
+        {
+            return GameObject.Find(name);
+        }
+        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+        {
+            if (go.name == name.Substring(0, hash) && --nth == 0)
+            {
+                return go;
+            }
+        }
+        return null;
     }
 
     /// <summary>A pointer click as the EventSystem gives it: the object is selected, then its click handlers run.</summary>
@@ -495,6 +523,10 @@ public class Host
         if (type == typeof(string) || type == typeof(object))
         {
             return text;
+        }
+        if (type == typeof(GameObject))
+        {
+            return Find(text);
         }
         if (type == typeof(bool))
         {

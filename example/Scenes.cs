@@ -14,7 +14,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>The first scene, the one Unity loads at start: it holds BootManager.</summary>
     public const string Boot = "Boot";
@@ -81,6 +81,8 @@ public static class Scenes
     static void BuildMovie()
     {
         Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+        // BootManager switches to it once the movie ends, so the Flashback camera is then the main one.
+        Make<Camera>("Rain Camera", null).enabled = false;
         Make("Quad", null, typeof(MeshRenderer));
         Ui<Image>("RainFadeImage", null).color = new Color(0f, 0f, 0f, 0f);
         StandaloneRenterTexturePlayback playback = Make<StandaloneRenterTexturePlayback>("Movie", null, typeof(InstantiateVideoPlayer));
@@ -122,6 +124,11 @@ public static class Scenes
         BuildMenus(game, ui);
         BuildNotifications(game, tutorials, ui);
         BuildExtras(ui, prefabs);
+        BuildMenuWiring(game, ui);
+        BuildCore(game);
+        BuildDevices(game, ui);
+        BuildGalleries(game, ui, prefabs);
+        BuildTouch(game, ui);
     }
 
     static PlaylistController BuildAudio()
@@ -397,7 +404,7 @@ public static class Scenes
         return item;
     }
 
-    /// <summary>The hints asset: one entry a cutscene text key, in a few colours, nothing moved or cleared.</summary>
+    /// <summary>The hints asset: one entry a cutscene text key, in a few colours (BuildCore moves and clears some).</summary>
     static CineHints MakeCineHints()
     {
         Color[] palette = { Color.white, Color.yellow, Color.green };

@@ -25,6 +25,8 @@ public class IconTouch : MonoBehaviour
         DigitalRubyShared.FingersScript.Instance.AddGesture(m_tapGesture);
         // Lets this tap run alongside other gestures instead of being blocked by them.
         m_tapGesture.AllowSimultaneousExecutionWithAllGestures();
+        // A tapped icon selects its inventory item in the engine.
+        m_touchedCallback += (action, itemId) => Singleton<Flashback1992Game>.Instance.touchSelectInventoryItem(itemId);
 
         GetIconFromGame(m_iconId);
     }

@@ -162,6 +162,18 @@ public class OptionsManager : Singleton<OptionsManager>
 
     }
 
+    /// <summary>
+    /// Changed options are written at most once a second.
+    /// </summary>
+    void Update()
+    {
+        m_timeSinceLastSave += Time.deltaTime;
+        if (m_timeSinceLastSave >= 1f)
+        {
+            doSave();
+        }
+    }
+
     public void ResetOptions()
     {
         foreach (OptionItem o in m_optionList)

@@ -63,7 +63,7 @@ typedef struct
     int god, white_tee, disabled_cutscenes, no_hit_after_fall;
     int cutscene_id, cutscene_speed, cutscene_countdown;
     int dialog_id, yield_sync, cine_locked;
-    int x, y, room, life, facing, on_lift;
+    int x, y, room, life, facing, on_lift, player_state;
     int over_type, over_icon, over_id;
     Item items[MAX_ITEMS];
     int item_count, selected;
@@ -479,7 +479,7 @@ void GetPlayerLocation(int *x, int *y, int *room, int *animseq, int *animNumber,
     *room = e.room;
     *animseq = e.selected >= 0 ? ITEM_PGE_BASE + e.selected : -1; /* read as the inventory PGE */
     *animNumber = 0;
-    *state = 0;
+    *state = e.player_state;
     *life = e.life;
     *facingDir = e.facing;
 }
@@ -669,14 +669,14 @@ static int show(char *answer, int size)
                               e.items[i].name, e.items[i].life);
     return reply(answer, size, 0,
         "state=%d return=%d level=%d difficulty=%d page=%d selection=%d pending=%d config=%d "
-        "continueabort=%d x=%d y=%d room=%d life=%d facing=%d lift=%d over=%d,%d,%d "
+        "continueabort=%d x=%d y=%d room=%d life=%d pstate=%d facing=%d lift=%d over=%d,%d,%d "
         "keys=%s inventory=%s selected=%d enemy=%d rewind=%d rewindvalue=%d rewindmax=%d "
         "rewindremaining=%u rewindused=%d god=%d whitetee=%d disabledcutscenes=%d nohitfall=%d "
         "cutscene=%d cutscenespeed=%d countdown=%d dialog=%d yield=%d locked=%d save=%d "
         "savesize=%d loadedsize=%d language=%d time=%.3f frames=%d texture=%dx%d "
         "callbacks=%d,%d,%d path=%s",
         e.state, e.return_state, e.level, e.difficulty, e.menu_page, e.menu_selection,
-        e.menu_pending, e.config_item, e.continue_abort_item, e.x, e.y, e.room, e.life, e.facing,
+        e.menu_pending, e.config_item, e.continue_abort_item, e.x, e.y, e.room, e.life, e.player_state, e.facing,
         e.on_lift, e.over_type, e.over_icon, e.over_id, k ? keys : "-", n ? items : "-",
         e.selected, e.enemy, e.rewind_enabled, e.rewind_value, e.rewind_max, e.rewind_remaining,
         e.rewind_used, e.god, e.white_tee, e.disabled_cutscenes, e.no_hit_after_fall,
@@ -689,12 +689,12 @@ static int show(char *answer, int size)
 int StandInEngine(const char *line, char *answer, int size)
 {
     char buf[1024], word[32] = "";
-    int a, b, c, d, n = 0;
+    int a, b, c, d, f, n = 0;
     snprintf(buf, sizeof buf, "%s", line ? line : "");
     sscanf(buf, "%31s %n", word, &n);
     char *rest = buf + n;
-    char w[4][32];
-    int argc = sscanf(rest, "%31s %31s %31s %31s", w[0], w[1], w[2], w[3]);
+    char w[5][32];
+    int argc = sscanf(rest, "%31s %31s %31s %31s %31s", w[0], w[1], w[2], w[3], w[4]);
     if (argc < 0)
         argc = 0;
 #define INT_ARG(i, v) (argc > (i) && parse_int(w[i], &(v)))
@@ -743,13 +743,15 @@ int StandInEngine(const char *line, char *answer, int size)
         return reply(answer, size, 0, "state=%d cutscene=%d", e.state, e.cutscene_id);
     }
     if (strcmp(word, "player") == 0 && INT_ARG(0, a) && INT_ARG(1, b) && INT_ARG(2, c) &&
-        (argc < 4 || INT_ARG(3, d)))
+        (argc < 4 || INT_ARG(3, d)) && (argc < 5 || INT_ARG(4, f)))
     {
         e.x = a;
         e.y = b;
         e.room = c;
         if (argc >= 4)
             e.life = d;
+        if (argc >= 5)
+            e.player_state = f;
         return reply(answer, size, 0, "ok");
     }
     if (strcmp(word, "over") == 0 && INT_ARG(0, a) && INT_ARG(1, b) && INT_ARG(2, c))

@@ -18,6 +18,9 @@ namespace DoozyUI
         /// <summary>The object selected when the element is shown (gamepad navigation starts there).</summary>
         public GameObject selectedButton;
 
+        /// <summary>Active in the scene, so what it holds wakes at load, then hidden at its Start.</summary>
+        public bool startHidden;
+
         // Every element, active or not: hidden elements are inactive objects, which Unity's
         // searches skip, and UIManager must still find them by name. Destroyed ones are dropped.
         private static readonly List<UIElement> s_all = new List<UIElement>();
@@ -42,6 +45,14 @@ namespace DoozyUI
             if (isVisible)
             {
                 UIManager.Select(newSelectedButton);
+            }
+        }
+
+        private void Start()
+        {
+            if (startHidden)
+            {
+                Hide(true);
             }
         }
 

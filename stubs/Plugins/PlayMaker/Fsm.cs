@@ -5,10 +5,10 @@ using UnityEngine;
 namespace HutongGames.PlayMaker
 {
     /// <summary>
-    /// States in the order added; the first is the start state. Entering a state calls OnEnter on
-    /// its actions in order; Update calls OnUpdate on the unfinished ones. When every action of the
-    /// active state has finished, FINISHED is sent. An event the active state has a transition for
-    /// exits it (OnExit of each action) and enters the target.
+    /// States in the order added; the first is the start state. Entering a state is logged and
+    /// calls OnEnter on its actions in order; Update calls OnUpdate on the unfinished ones. When
+    /// every action of the active state has finished, FINISHED is sent. An event the active state
+    /// has a transition for exits it (OnExit of each action) and enters the target.
     /// </summary>
     public class Fsm
     {
@@ -174,6 +174,7 @@ namespace HutongGames.PlayMaker
 
         private void EnterState(FsmState state)
         {
+            Debug.Log("[PlayMaker] " + (GameObject != null ? GameObject.name : "FSM") + " enters " + state.Name);
             m_activeState = state;
             List<FsmStateAction> actions = state.ActionList;
             foreach (FsmStateAction action in actions)

@@ -5,7 +5,8 @@ using UnityEngine;
 namespace HutongGames.PlayMaker
 {
     /// <summary>
-    /// An enum value an action writes and the host (or other actions) reads.
+    /// An enum value an action writes and the host (or other actions) reads. A named one logs each
+    /// change, as the editor's variables view would show it.
     /// </summary>
     [Serializable]
     public class FsmEnum
@@ -25,7 +26,14 @@ namespace HutongGames.PlayMaker
         public Enum Value
         {
             get { return m_value; }
-            set { m_value = value; }
+            set
+            {
+                if (Name != null && !Equals(m_value, value))
+                {
+                    Debug.Log("[PlayMaker] " + Name + " = " + value);
+                }
+                m_value = value;
+            }
         }
 
         public override string ToString()

@@ -96,7 +96,7 @@ public class PlayMakerFSM : MonoBehaviour
 
     /// <summary>
     /// A serialized FSM variable field is never null once an editor has saved the action, so
-    /// unset ones get a fresh instance here.
+    /// unset ones get a fresh instance here (an enum named after its field).
     /// </summary>
     private static void FillUnsetVariables(FsmStateAction action)
     {
@@ -104,7 +104,7 @@ public class PlayMakerFSM : MonoBehaviour
         {
             if ((field.FieldType == typeof(FsmEnum) || field.FieldType == typeof(FsmOwnerDefault)) && field.GetValue(action) == null)
             {
-                field.SetValue(action, System.Activator.CreateInstance(field.FieldType));
+                field.SetValue(action, field.FieldType == typeof(FsmEnum) ? new FsmEnum(field.Name) : new FsmOwnerDefault());
             }
         }
     }
