@@ -3,7 +3,6 @@
 // device, the jukebox and cloud toggle of the settings, as the scene file holds them.
 using DoozyUI;
 using HutongGames.PlayMaker.Actions;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
