@@ -6,11 +6,6 @@ using Xunit;
 
 public class CommandTests : CoreTest
 {
-    static OptionsManager Options
-    {
-        get { return Singleton<OptionsManager>.Instance; }
-    }
-
     void Send(params string[] commands)
     {
         foreach (string command in commands)

@@ -4,37 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public abstract class CoreTest : GameTest, IDisposable
+public abstract class CoreTest : GameTest
 {
-    protected readonly List<string> m_log = new List<string>();
-
-    protected CoreTest()
-    {
-        PlayerLoop.OnLog += Log;
-    }
-
-    void Log(string level, string message)
-    {
-        m_log.Add(message);
-    }
-
-    void IDisposable.Dispose()
-    {
-        PlayerLoop.OnLog -= Log;
-        Dispose();
-    }
-
-    /// <summary>Boots and starts a game from the menus, as a player does: profile 1, a preset, a difficulty.</summary>
-    protected void Play(string preset = "Button_Modern", string difficulty = "Button_Diff_Normal")
-    {
-        Boot();
-        m_host.Click("Button_Profile1");
-        m_host.Click(preset);
-        m_host.Click(difficulty);
-        m_host.Frames(3);
-        Assert.Equal(0, EngineInt("state"));
-    }
-
     /// <summary>A line to the engine's control port, then frames.</summary>
     protected void Run(string line, int frames = 1)
     {

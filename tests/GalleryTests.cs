@@ -1,5 +1,5 @@
 // Jobs 12 and 13: the cutscene gallery and the image gallery. ExtrasTest is the base of the jobs
-// 12 to 17 tests: errors logged, a game started, a settings panel opened.
+// 12 to 17 tests: a settings panel opened, lookups.
 using System;
 using System.Collections.Generic;
 using DoozyUI;
@@ -7,39 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public abstract class ExtrasTest : GameTest, IDisposable
+public abstract class ExtrasTest : GameTest
 {
-    protected readonly List<string> m_errors = new List<string>();
-
-    protected ExtrasTest()
-    {
-        PlayerLoop.OnLog += OnLog;
-    }
-
-    void OnLog(string level, string message)
-    {
-        if (level == "Error" || level == "Exception")
-        {
-            m_errors.Add(message);
-        }
-    }
-
-    void IDisposable.Dispose()
-    {
-        PlayerLoop.OnLog -= OnLog;
-        Dispose();
-    }
-
-    /// <summary>Boots and starts a new game as the README does (profile 1, modern, normal).</summary>
-    protected void Play()
-    {
-        Boot();
-        m_host.Click("Button_Profile1");
-        m_host.Click("Button_Modern");
-        m_host.Click("Button_Diff_Normal");
-        m_host.Frames(5);
-    }
-
     /// <summary>Opens the settings from the main menu, then the panel of that button.</summary>
     protected void Open(string button)
     {
@@ -53,11 +22,6 @@ public abstract class ExtrasTest : GameTest, IDisposable
     {
         GameObject go = GameObject.Find(path);
         return go != null ? go.GetComponent<T>() : null;
-    }
-
-    protected static OptionsManager Options
-    {
-        get { return OptionsManager.Instance; }
     }
 }
 

@@ -11,16 +11,52 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly Host m_host = new Host();
+    /// <summary>Every line the game logged, and the errors among them.</summary>
+    protected readonly List<string> m_log = new List<string>();
+    protected readonly List<string> m_errors = new List<string>();
     protected readonly string m_dataPath = Path.Combine(Path.GetTempPath(), "fbtest-" + Guid.NewGuid().ToString("N"));
 
     protected GameTest()
     {
         Directory.CreateDirectory(m_dataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", m_dataPath);
+        PlayerLoop.OnLog += OnLog;
+        Start();
+    }
+
+    void OnLog(string level, string message)
+    {
+        m_log.Add(message);
+        if (level == "Error" || level == "Exception")
+        {
+            m_errors.Add(message);
+        }
+    }
+
+    void Start()
+    {
         PlayerLoop.Reset();
         m_host.Engine("reset");
         Scenes.Register();
         m_host.LoadFirstScene();
+    }
+
+    /// <summary>The game started again on the same persistent data, as a new run of the program.</summary>
+    protected void Restart()
+    {
+        Start();
+        Boot();
+    }
+
+    /// <summary>Boots and starts a game from the menus, as a player does: profile 1, a preset, a difficulty.</summary>
+    protected void Play(string preset = "Button_Modern", string difficulty = "Button_Diff_Normal")
+    {
+        Boot();
+        m_host.Click("Button_Profile1");
+        m_host.Click(preset);
+        m_host.Click(difficulty);
+        m_host.Frames(3);
+        Assert.Equal(0, EngineInt("state"));
     }
 
     /// <summary>Runs the boot until the Flashback scene is the only one and the engine is at its menu.</summary>
@@ -36,6 +72,11 @@ public abstract class GameTest : IDisposable
     protected static Flashback1992Game Game
     {
         get { return Flashback1992Game.Instance; }
+    }
+
+    protected static OptionsManager Options
+    {
+        get { return OptionsManager.Instance; }
     }
 
     /// <summary>The engine stand-in's state, from its `show` line.</summary>
@@ -60,6 +101,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        PlayerLoop.OnLog -= OnLog;
         PlayerLoop.Reset();
         m_host.Engine("reset");
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);

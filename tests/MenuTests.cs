@@ -1,5 +1,5 @@
 // Job 9: the menus by UI buttons (UI_Button), their notifications and the back button. MenuTest is
-// the base of the jobs 9 to 11 tests: errors logged, a restart on the same data, saves and lookups.
+// the base of the jobs 9 to 11 tests: saves and lookups.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,41 +8,8 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public abstract class MenuTest : GameTest, IDisposable
+public abstract class MenuTest : GameTest
 {
-    protected readonly List<string> m_logs = new List<string>();
-
-    protected MenuTest()
-    {
-        PlayerLoop.OnLog += OnLog;
-    }
-
-    void OnLog(string level, string message)
-    {
-        m_logs.Add(level + ": " + message);
-    }
-
-    void IDisposable.Dispose()
-    {
-        PlayerLoop.OnLog -= OnLog;
-        Dispose();
-    }
-
-    /// <summary>The game started again on the same persistent data, as a new run of the program.</summary>
-    protected void Restart()
-    {
-        PlayerLoop.Reset();
-        m_host.Engine("reset");
-        Scenes.Register();
-        m_host.LoadFirstScene();
-        Boot();
-    }
-
-    protected static OptionsManager Options
-    {
-        get { return OptionsManager.Instance; }
-    }
-
     protected string SavePath(string file)
     {
         return Path.Combine(m_dataPath, file);
@@ -227,11 +194,11 @@ public class MenuTests : MenuTest
     {
         Boot();
         m_host.Click("Button_ShowTrophys");
-        Assert.Contains("Log: TROPHY SHOW UI", m_logs);
+        Assert.Contains("TROPHY SHOW UI", m_log);
         string before = m_host.Engine("show");
         m_host.Click("Button_Nope");
         Assert.Equal(before, m_host.Engine("show"));
         Assert.Equal(-1, Game.m_currentProfile);
-        Assert.DoesNotContain(m_logs, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+        Assert.Empty(m_errors);
     }
 }

@@ -98,10 +98,10 @@ public class OptionsTests : MenuTest
         Boot();
         Assert.Equal(new[]
         {
-            "Error: Mismatch type System.Int32 for option Rewind_mode. Expected type :System.Boolean",
-            "Error: Unknow type System.String for option Graphics_Bloom",
-            "Error: Option x not found!"
-        }, m_logs.FindAll(l => l.StartsWith("Error")));
+            "Mismatch type System.Int32 for option Rewind_mode. Expected type :System.Boolean",
+            "Unknow type System.String for option Graphics_Bloom",
+            "Option x not found!"
+        }, m_errors);
         Assert.Equal(1, EngineInt("whitetee"));
         Assert.True(Options.GetKey<bool>("Rewind_mode") && Options.GetKey<bool>("Graphics_Bloom"));
     }

@@ -110,7 +110,7 @@ public class ProfileTests : MenuTest
         m_host.Click("Button_Profile1");
         Assert.True(Shown("ModeMenu"));
         m_host.Send("Flashback", "currentProfileLoadGame", null);
-        Assert.Contains("Error: Error while loading save file for profile 0", m_logs);
+        Assert.Contains("Error while loading save file for profile 0", m_errors);
         Assert.Equal(new[] { "8", "0" }, new[] { EngineState()["state"], EngineState()["selection"] });
 
         m_host.Click("Button_Modern");
