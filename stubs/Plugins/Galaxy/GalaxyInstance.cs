@@ -125,26 +125,6 @@ namespace Galaxy.Api
             return s_stats;
         }
 
-        /// <summary>
-        /// The host's way to have the service drop the session: at the next ProcessData the user
-        /// is signed out and the listeners hear OnAuthLost.
-        /// </summary>
-        public static void LoseAuthorization()
-        {
-            CheckInit();
-            s_pending.Add(() =>
-            {
-                if (!s_signedIn)
-                {
-                    return;
-                }
-                s_signedIn = false;
-                s_loggedOn = false;
-                s_achievements.Clear();
-                Tell(l => l.OnAuthLost());
-            });
-        }
-
         private static void CheckInit()
         {
             if (!s_initialized)
@@ -221,7 +201,7 @@ namespace Galaxy.Api
             public GalaxyID GetGalaxyID()
             {
                 CheckSignedIn();
-                return new GalaxyID(GalaxySettings.UserId);
+                return new GalaxyID(1UL);
             }
         }
 

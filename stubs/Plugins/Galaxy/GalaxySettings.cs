@@ -9,15 +9,13 @@ namespace Galaxy.Api
     /// Read from the environment when first used and again at each PlayerLoop reset; the host may
     /// also set them. GALAXY_GAME_LANGUAGE: the game language Apps() reports (empty by default).
     /// GALAXY_SIGN_IN_FAILURE: a FailureReason name; set, signing in fails with it. GALAXY_OFFLINE:
-    /// "1" or "true" signs in without being logged on. GALAXY_USER_ID: the signed-in user's id
-    /// (a number, 1 by default).
+    /// "1" or "true" signs in without being logged on.
     /// </summary>
     public static class GalaxySettings
     {
         public static string GameLanguage;
         public static GlobalAuthListener.FailureReason? SignInFailure;
         public static bool Offline;
-        public static ulong UserId;
         private static readonly Dictionary<string, string> s_achievementNames = new Dictionary<string, string>();
 
         static GalaxySettings()
@@ -52,8 +50,6 @@ namespace Galaxy.Api
             }
             string offline = Environment.GetEnvironmentVariable("GALAXY_OFFLINE");
             Offline = offline == "1" || string.Equals(offline, "true", StringComparison.OrdinalIgnoreCase);
-            ulong id;
-            UserId = ulong.TryParse(Environment.GetEnvironmentVariable("GALAXY_USER_ID"), out id) && id != 0 ? id : 1UL;
             s_achievementNames.Clear();
         }
     }
