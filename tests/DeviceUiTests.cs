@@ -16,11 +16,6 @@ public class DeviceUiTests : CoreTest
         return GameObject.Find(path);
     }
 
-    static string Text(string path)
-    {
-        return At(path).GetComponent<TextMeshProUGUI>().text;
-    }
-
     /// <summary>The names of the active children of an object.</summary>
     static string Shown(string path)
     {

@@ -74,6 +74,12 @@ public abstract class GameTest : IDisposable
         get { return Flashback1992Game.Instance; }
     }
 
+    /// <summary>The text of the active object at that path.</summary>
+    protected static string Text(string path)
+    {
+        return GameObject.Find(path).GetComponent<TMPro.TMP_Text>().text;
+    }
+
     protected static OptionsManager Options
     {
         get { return OptionsManager.Instance; }

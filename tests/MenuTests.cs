@@ -26,11 +26,6 @@ public abstract class MenuTest : GameTest
         return GameObject.Find(path) != null;
     }
 
-    protected static string Text(string path)
-    {
-        return GameObject.Find(path).GetComponent<TMP_Text>().text;
-    }
-
     protected static int Notifications()
     {
         return UnityEngine.Object.FindObjectsOfType<UINotification>().Length;
