@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using DoozyUI;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
