@@ -1,5 +1,5 @@
 // Stands in for Unity's host side: runs the player loop and does what the player, the devices and
-// the screen would, one command a line (the command table of DESIGN.md, "The start").
+// the screen would, one command a line (the command table of README.md).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -120,6 +120,11 @@ public class Host
                 Send(Word(words, 1), Word(words, 2), words.Count > 3 ? Rest(words, line, 3) : null);
                 break;
             case "set":
+                if (words.Count > 3)
+                {
+                    SetField(Word(words, 1), Word(words, 2), Word(words, 3));
+                    break;
+                }
                 Set(Word(words, 1), Word(words, 2));
                 break;
             case "engine":
@@ -309,6 +314,23 @@ public class Host
         {
             throw new HostError(PathOf(target) + " has no slider or toggle");
         }
+    }
+
+    /// <summary>The inspector's part: sets the public field of that name on a component of the object.</summary>
+    public void SetField(string name, string field, string value)
+    {
+        GameObject target = Find(name);
+        foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+        {
+            FieldInfo info = script.GetType().GetField(field);
+            if (info != null)
+            {
+                info.SetValue(script, ConvertTo(value, info.FieldType));
+                Say("set " + PathOf(target) + " " + script.GetType().Name + "." + field + "=" + Format(info.GetValue(script)));
+                return;
+            }
+        }
+        throw new HostError(PathOf(target) + " has no component with a public field " + field);
     }
 
     /// <summary>A line to the engine stand-in's control port; returns and says its answer.</summary>

@@ -1,4 +1,4 @@
-// Stands in for the game's scene file, its gallery and tutorial parts (jobs 12 to 16): the
+// Stands in for the game's scene file, its gallery and tutorial parts: the
 // cutscene gallery, the image gallery, more street art and tutorial items, the tutorial list.
 using System.Reflection;
 using DoozyUI;

@@ -1,7 +1,8 @@
-// The Flashback scene's menu wiring (jobs 9 to 11), as the scene file holds it: the profile
-// screen's events and reset-button enablers, and the settings' display selectors.
+// The Flashback scene's menu wiring, as the scene file holds it: the profile screen's events and
+// reset-button enablers, the settings' display selectors, and the menus that follow the game state.
 using System;
 using DoozyUI;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -112,5 +113,44 @@ public class ElementEvents : MonoBehaviour
             m_selected = selected;
             m_onSelect.Invoke(selected);
         }
+    }
+}
+
+/// <summary>
+/// Stands in for the scene FSM's switch on the game state: PauseMenu is shown when the game enters
+/// its configuration panel and hidden when it leaves it; MainMenu is shown again when the game
+/// comes back to its menu.
+/// </summary>
+public class MenusByGameState : FsmStateAction
+{
+    public FsmEnum m_state;
+
+    Enum m_last;
+
+    public override void OnEnter()
+    {
+        m_last = m_state.Value;
+    }
+
+    public override void OnUpdate()
+    {
+        Enum state = m_state.Value;
+        if (Equals(state, m_last))
+        {
+            return;
+        }
+        if (Equals(m_last, Flashback1992Game.GameState.kStateConfigurationPanel))
+        {
+            UIManager.HideUiElement("PauseMenu");
+        }
+        if (Equals(state, Flashback1992Game.GameState.kStateConfigurationPanel))
+        {
+            UIManager.ShowUiElement("PauseMenu");
+        }
+        else if (Equals(state, Flashback1992Game.GameState.kStateMenu))
+        {
+            UIManager.ShowUiElement("MainMenu");
+        }
+        m_last = state;
     }
 }

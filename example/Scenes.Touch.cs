@@ -1,4 +1,4 @@
-// Stands in for the game's scene file, its modern touch parts (job 17): the touch hints beside the
+// Stands in for the game's scene file, its modern touch parts: the touch hints beside the
 // touch grid, and the touch HUD whose modern half holds an icon taken from the engine.
 using System.Collections.Generic;
 using UnityEngine;

@@ -114,7 +114,9 @@ public static partial class Scenes
         game.gameObject.AddComponent<XbrImageEffect>();
         PlayMakerFSM fsm = game.gameObject.AddComponent<PlayMakerFSM>();
         fsm.AddAction<PlatformCheck>("Game").everyFrame = false;
-        fsm.AddAction<GetGameState>("Game");
+        GetGameState gameState = fsm.AddAction<GetGameState>("Game");
+        // The menus follow the game state the game's own action reads.
+        fsm.AddAction<MenusByGameState>("Game").m_state = gameState.state;
         game.gameObject.AddComponent<ButtonClickListener>().m_game = game;
         game.m_shaker = mainCamera.GetComponent<CameraShaker>();
         game.m_playlistController = BuildAudio();

@@ -1013,11 +1013,11 @@ public class Flashback1992Game : Singleton<Flashback1992Game>
 		Singleton<OptionsManager>.Instance.SetKey("Level_Max_Easy", m_levelMax[(int)OptionsManager.DifficultyLevels.Easy]);
         Singleton<OptionsManager>.Instance.SetKey("Level_Max_Normal", m_levelMax[(int)OptionsManager.DifficultyLevels.Normal]);
         Singleton<OptionsManager>.Instance.SetKey("Level_Max_Hard", m_levelMax[(int)OptionsManager.DifficultyLevels.Difficult]);
-        Singleton<OptionsManager>.Instance.doLoad();
 
         // la in game touch input est desactive par default. on repasse en mode classic
 
         SetModernTouchMode(false);
+        Singleton<OptionsManager>.Instance.doLoad();
 
         if (m_playlistController)
         {

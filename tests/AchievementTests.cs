@@ -1,4 +1,4 @@
-// Job 19: achievements: the Galaxy sign-in, PlatformTrophyGalaxy, the kill trophies.
+// Achievements: the Galaxy sign-in, PlatformTrophyGalaxy, the kill trophies.
 using Galaxy;
 using Galaxy.Api;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 1: the boot, from the first scene through Movie to Flashback.
+// The boot, from the first scene through Movie to Flashback.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

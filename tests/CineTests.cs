@@ -1,4 +1,4 @@
-// Job 5: cutscene texts (bottom line, overlay texts with their hints), cutscene speeds and credits.
+// Cutscene texts (bottom line, overlay texts with their hints), cutscene speeds and credits.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 4: the engine's commands, UnityCommand and what Update does with them.
+// The engine's commands, UnityCommand and what Update does with them.
 using System.IO;
 using DarkTonic.MasterAudio;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 21: the debug options panel (SROptions), its initializer and the bug-report screenshot.
+// The debug options panel (SROptions), its initializer and the bug-report screenshot.
 using System;
 using System.IO;
 using SRDebugger;
@@ -75,12 +75,14 @@ public class DebugPanelTests : CoreTest
     public void InfosLogWhatTheEngineHasAroundThePlayer()
     {
         Play();
-        Run("over 1 3 7");
+        Sr("DisplayCollisions");
+        Assert.Contains("No Objects over pge", m_errors);
+        Run("over 5 3 7");
         Run("enemy 1");
         Sr("DisplayCollisions");
         Sr("DisplayPGEInfos");
         Sr("Enemies");
-        Assert.Contains("Object count 1", m_log);
+        Assert.Equal(new[] { "Object count 1", "5" }, m_log.GetRange(m_log.IndexOf("Object count 1"), 2));
         Assert.Contains("PGE ID 7 life:8 facing:1 icon :7", m_log);
         Assert.Contains("Enemies count 1", m_log);
     }

@@ -1,4 +1,4 @@
-// Job 18: the device-aware UI: prompts, pad pictures, selection and shortcuts follow the device.
+// The device-aware UI: prompts, pad pictures, selection and shortcuts follow the device.
 using System.Collections.Generic;
 using DoozyUI;
 using TMPro;

@@ -1,4 +1,5 @@
-// Job 6: story dialogs from Strings/STRINGS_EN.xml, advanced by the player, the end sent back.
+// Story dialogs from Strings/STRINGS_EN.xml (and the other languages' files), advanced by the
+// player, the end sent back.
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,24 @@ public class DialogTests : CoreTest
         Assert.Null(Line());
         Assert.Equal(-1, EngineInt("dialog"));
         Assert.Equal(0, EngineInt("state"));
+    }
+
+    [Fact]
+    public void AnotherLanguageLoadsItsOwnDialogsAndOnlyLogsAMissingCutsceneFile()
+    {
+        System.Environment.SetEnvironmentVariable("GALAXY_GAME_LANGUAGE", "german");
+        try
+        {
+            Restart();
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GALAXY_GAME_LANGUAGE", null);
+        }
+        Play();
+        Run("dialog 1", 2);
+        Assert.Equal("Ein zweiter Dialog, eine Zeile lang.", Line().text);
+        Assert.Equal(new[] { "Text Asset Text/gercine_enc not found" }, m_errors);
     }
 
     [Fact]

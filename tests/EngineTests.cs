@@ -1,4 +1,5 @@
-// Job 2: the engine run; and CoreTest, the base of the core jobs' tests (jobs 2 to 8).
+// The engine run; and CoreTest, the base of the tests of the engine, its input, commands, cutscene
+// texts, dialogs, HUD and rewind.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,5 @@
-// Jobs 12 and 13: the cutscene gallery and the image gallery. ExtrasTest is the base of the jobs
-// 12 to 17 tests: a settings panel opened, lookups.
+// The cutscene gallery and the image gallery. ExtrasTest is the base of the tests of the galleries,
+// street art, tutorials and modern touch: a settings panel opened, lookups.
 using System;
 using System.Collections.Generic;
 using DoozyUI;

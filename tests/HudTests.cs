@@ -1,4 +1,4 @@
-// Job 7: the HUD slots the engine fills through UnityLocalize, drawn by GameText.
+// The HUD slots the engine fills through UnityLocalize, drawn by GameText.
 using TMPro;
 using UnityEngine;
 using Xunit;

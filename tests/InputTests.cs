@@ -1,4 +1,4 @@
-// Job 3: play input to the engine.
+// Play input to the engine.
 using System;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Job 20: the jukebox of the settings: play, next, restart, stop, the icon and the song's name.
+// The jukebox of the settings: play, next, restart, stop, the icon and the song's name.
 using DarkTonic.MasterAudio;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,5 @@
-// Job 9: the menus by UI buttons (UI_Button), their notifications and the back button. MenuTest is
-// the base of the jobs 9 to 11 tests: saves and lookups.
+// The menus by UI buttons (UI_Button), their notifications and the back button. MenuTest is the
+// base of the tests of the menus, profiles and options: saves and lookups.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,7 +43,7 @@ public abstract class MenuTest : GameTest
 public class MenuTests : MenuTest
 {
     [Fact]
-    public void ProfileModernAndDifficultStartPlayThenResumeLeavesThePausePanel()
+    public void ProfileModernAndDifficultStartPlayThenThePauseMenuFollowsPauseResumeAndAbort()
     {
         Boot();
         NewGame("Button_Profile1", "Button_Modern", "Button_Diff_Difficult");
@@ -53,11 +53,24 @@ public class MenuTests : MenuTest
         Assert.True(Options.GetKey<bool>("Tutorials") && Options.GetKey<bool>("Graphics_Bloom"));
         Assert.False(Shown("ModeMenu") || Shown("DifficultyMenu"));
 
-        m_host.Engine("state 2");
-        m_host.Frames(1);
+        m_host.Press("kEscape");
+        m_host.Frames(2);
+        m_host.Release("kEscape");
+        Assert.True(Shown("PauseMenu"));
         m_host.Click("Button_Resume");
-        m_host.Frames(1);
+        m_host.Frames(2);
         Assert.Equal(0, EngineInt("state"));
+        Assert.False(Shown("PauseMenu"));
+
+        m_host.Engine("state 2");
+        m_host.Frames(2);
+        Assert.True(Shown("PauseMenu"));
+        m_host.Click("Button_AbortGame");
+        m_host.Frames(20);
+        m_host.Click("ButtonAbort_Quit");
+        m_host.Frames(2);
+        Assert.Equal(8, EngineInt("state"));
+        Assert.True(Shown("MainMenu") && !Shown("PauseMenu"));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Job 11: the options: OptionsManager's keys reaching what they drive, the settings controls bound
+// The options: OptionsManager's keys reaching what they drive, the settings controls bound
 // by UIOptionItem, UIDisplaySelector, and the OPTIONS file written with Easy Save 2 and read back.
 using System.IO;
 using DarkTonic.MasterAudio;
@@ -29,7 +29,9 @@ public class OptionsTests : MenuTest
     public void SettingsControlsApplyAndAreSavedThenLoadedBackNextRun()
     {
         Boot();
+        Assert.True(Game.m_classicTouchInput);
         ShowSettings();
+        m_host.Set("Option_ModernTouchMode", "on");
         m_host.Set("Option_Graphics_Bloom", "off");
         m_host.Set("Option_Graphics_SidePanels", "off");
         m_host.Set("Option_Sound_MusicVolume", "0.5");
@@ -43,7 +45,8 @@ public class OptionsTests : MenuTest
         Restart();
         Assert.False(Camera.main.GetComponent<Bloom>().enabled || Shown("SidePanels"));
         Assert.Equal(new[] { 0.5f, 0.5f }, new[] { Bus("MUSIC"), MasterAudio.PlaylistMasterVolume });
-        Assert.Equal(2, EngineInt("difficulty"));
+        Assert.Equal(new[] { 2, 1 }, new[] { EngineInt("difficulty"), EngineInt("nohitfall") });
+        Assert.False(Game.m_classicTouchInput);
         ShowSettings();
         Assert.False(IsOn("Option_Graphics_Bloom") || IsOn("Normal"));
         Assert.True(IsOn("Difficult"));

@@ -1,4 +1,4 @@
-// Job 22: the game FSM's actions (GetGameState, PlatformCheck, HideAllElements) and the relaunch.
+// The game FSM's actions (GetGameState, PlatformCheck, HideAllElements) and the relaunch.
 using DarkTonic.MasterAudio;
 using DoozyUI;
 using HutongGames.PlayMaker;

@@ -1,4 +1,4 @@
-// Job 10: the save profiles: SLOTn.SAV written in play, read back at start into the slot labels,
+// The save profiles: SLOTn.SAV written in play, read back at start into the slot labels,
 // icons and level maxima, continued, and deleted after confirmation.
 using System.IO;
 using UnityEngine;

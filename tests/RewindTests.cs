@@ -1,4 +1,4 @@
-// Job 8: rewind: slider, TV static, time left, budgets by difficulty.
+// Rewind: slider, TV static, time left, budgets by difficulty.
 using TMPro;
 using UnityEngine;
 using Xunit;

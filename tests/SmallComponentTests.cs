@@ -1,4 +1,4 @@
-// Job 23: the small components and the platform back ends, as their code says.
+// The small components and the platform back ends, as their code says.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 14: street art, the items of the player's room on the grid, caught for gallery credits.
+// Street art, the items of the player's room on the grid, caught for gallery credits.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 17: modern touch, the option, the touch grid (CollisionGrid), the touch hints, the touch HUD
+// Modern touch, the option, the touch grid (CollisionGrid), the touch hints, the touch HUD
 // (ModernTouchSelector) and its engine icon (IconTouch).
 using UnityEngine;
 using UnityEngine.UI;

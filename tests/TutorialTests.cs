@@ -1,4 +1,4 @@
-// Jobs 15 and 16: tutorial hints in play (TutorialManager) and the tutorial list screen.
+// Tutorial hints in play (TutorialManager) and the tutorial list screen.
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

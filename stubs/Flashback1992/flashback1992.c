@@ -544,14 +544,13 @@ void GetPgeLocation(int id, int *x, int *y, int *room, int *pge_type, int *state
     *colsize = 1 + id % 3;
 }
 
+/* The object the control port's "over" line set is over the player (pge 0); none when its type is 0. */
 int GetObjectTypeListOverPge(int pge, int **buffer)
 {
-    static int list[3];
-    int n = 1 + (pge < 0 ? -pge : pge) % 3;
-    for (int i = 0; i < n; i++)
-        list[i] = (pge + i) % 8;
+    static int list[1];
+    list[0] = e.over_type;
     *buffer = list;
-    return n;
+    return pge == 0 && e.over_type != 0 ? 1 : 0;
 }
 
 int GetRoomCollision(int roomId, unsigned char **buffer)
