@@ -167,18 +167,6 @@ public class CommandTests : CoreTest
         Assert.Equal(expected, Achievements());
     }
 
-    /// <summary>Takes the game out of the frame's OnApplicationQuit, which would end the test process.</summary>
-    class QuitGuard : MonoBehaviour
-    {
-        void LateUpdate()
-        {
-            if (PlayerLoop.QuitRequested)
-            {
-                gameObject.SetActive(false);
-            }
-        }
-    }
-
     [Fact]
     public void QuitStopsAudioDetachesTheEngineAndQuits()
     {

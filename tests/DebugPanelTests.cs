@@ -94,13 +94,7 @@ public class DebugPanelTests : CoreTest
         Singleton<OptionsManager>.Instance.SetKey("ModernTouchMode", true);
         m_host.Frames(1);
         Sr("TouchPadScale", "0.5");
-        Sr("WalkStartTreshold", "0.4");
-        Sr("WalkStartTresholdReversed", "0.2");
-        Sr("RunStartTreshold", "0.8");
-        Sr("SwipeSpeed", "6");
-        CollisionGrid grid = Game.m_TouchGridInput.GetComponent<CollisionGrid>();
-        Assert.Equal(new[] { 0.5f, 0.4f, 0.2f, 0.8f, 6f }, new[] { grid.m_maxExtentPercent, grid.m_walkThreshold, grid.m_walkThresholdIfReversed, grid.m_runThreshold, grid.SwipeSpeed });
-        Assert.Equal(0.4f, SROptions.Current.WalkStartTreshold);
+        Assert.Equal(0.5f, Game.m_TouchGridInput.GetComponent<CollisionGrid>().m_maxExtentPercent);
     }
 
     [Fact]

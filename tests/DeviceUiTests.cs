@@ -40,9 +40,13 @@ public class DeviceUiTests : CoreTest
     public void ControlsScreenFollowsKeyboardThenPadsThenMouse()
     {
         Boot();
+        // A key used before the screen opens: no button is selected.
+        m_host.Press("kShift");
         m_host.Click("Button_Controls");
         m_host.Frames(3);
         Assert.Equal("Keyboard", Shown("Prompts"));
+        Assert.Null(Selected);
+        Assert.Equal("Press <sprite=\"kbMouseSA\" index=66> to go on", Text("Prompts/Keyboard"));
         Assert.Equal("Hold <sprite=\"kbMouseSA\" index=93> or <sprite=\"kbMouseSA\" index=95> to walk", Text("Hint"));
         // A PS4 pad: its prompts everywhere, its picture, the first page selected and scrolled to.
         m_host.Pad(Scenes.PadGuids[0]);
@@ -65,22 +69,6 @@ public class DeviceUiTests : CoreTest
         m_host.Frames(1);
         Assert.Equal("Mouse", Shown("Prompts"));
         Assert.Equal("Press <sprite=\"MobileSprites\" index=0> to go on", Text("Prompts/Mouse"));
-    }
-
-    [Theory]
-    [InlineData("press", "Keyboard", "<sprite=\"kbMouseSA\" index=66>", null)]
-    [InlineData("mouse", "Mouse", "<sprite=\"MobileSprites\" index=0>", null)]
-    [InlineData("ps4", "Gamepad", "<sprite=\"PS4_X1_SA\" index=8>", "Page1")]
-    [InlineData("pad", "Gamepad", "<sprite=\"PS4_X1_SA\" index=0>", "Page1")]
-    public void PromptsAndSelectionShownAfterADeviceUseItsTable(string device, string root, string shift, string selected)
-    {
-        Boot();
-        m_host.Execute(device == "press" ? "press kShift" : device == "mouse" ? "mouse 0 down" : "pad " + (device == "ps4" ? "71dfe6c8-9e81-428f-a58e-c7e664b7fbed" : OtherPad));
-        m_host.Click("Button_Controls");
-        m_host.Frames(2);
-        Assert.Equal(selected, Selected != null ? Selected.name : null);
-        Assert.Equal(root, Shown("Prompts"));
-        Assert.Equal("Press " + shift + " to go on", Text("Prompts/" + root));
         Assert.Null(Object.FindObjectOfType<FlashbackGlobalLocalizer>().GetParameterValue("BUTTON_NONE"));
     }
 

@@ -69,6 +69,18 @@ public abstract class GameTest : IDisposable
         Assert.Equal(new[] { Scenes.Flashback }, PlayerLoop.LoadedScenes);
     }
 
+    /// <summary>Takes the game out of the frame's OnApplicationQuit, which would end the test process.</summary>
+    protected class QuitGuard : MonoBehaviour
+    {
+        void LateUpdate()
+        {
+            if (PlayerLoop.QuitRequested)
+            {
+                gameObject.SetActive(false);
+            }
+        }
+    }
+
     protected static Flashback1992Game Game
     {
         get { return Flashback1992Game.Instance; }

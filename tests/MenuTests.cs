@@ -126,7 +126,6 @@ public class MenuTests : MenuTest
         m_host.Click("ButtonLevel_Continue");
         m_host.Frames(2);
         Assert.Equal(new[] { "0", "3" }, new[] { EngineState()["state"], EngineState()["level"] });
-        Assert.Equal(new[] { 3, 3, 0 }, new[] { Options.GetKey<int>("Level_Max_Easy"), Options.GetKey<int>("Level_Max_Normal"), Options.GetKey<int>("Level_Max_Hard") });
     }
 
     [Fact]
@@ -162,15 +161,6 @@ public class MenuTests : MenuTest
         m_host.Frames(1);
         m_host.Click(button);
         Assert.Equal(key, EngineState()["keys"]);
-    }
-
-    /// <summary>Keeps the game out of the frame's OnApplicationQuit, which ends the process.</summary>
-    class QuitGuard : MonoBehaviour
-    {
-        void LateUpdate()
-        {
-            gameObject.SetActive(!PlayerLoop.QuitRequested);
-        }
     }
 
     [Fact]

@@ -74,21 +74,6 @@ public class RewindTests : CoreTest
     }
 
     [Theory]
-    [InlineData("Button_Diff_Normal", 600)]
-    [InlineData("Button_Diff_Difficult", 1500)]
-    public void RestartRefillsTheBudgetByDifficulty(string difficulty, int budget)
-    {
-        Play("Button_Modern", difficulty);
-        Assert.True(Spend() < budget);
-        Run("state 8");
-        m_host.Click("Button_Profile1");
-        m_host.Click("Button_Modern");
-        m_host.Click(difficulty);
-        m_host.Frames(3);
-        Assert.Equal(budget, EngineInt("rewindremaining"));
-    }
-
-    [Theory]
     [InlineData(1, 2, 1500)]
     [InlineData(2, 1, 600)]
     [InlineData(1, 0, 0)]

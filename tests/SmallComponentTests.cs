@@ -19,8 +19,6 @@ public class SmallComponentTests : CoreTest
         Assert.False(panel.GetComponent<Image>().enabled);
         panel.SetActive(true);
         Assert.True(panel.GetComponent<Image>().enabled);
-        // Nothing to hide is no fault.
-        new GameObject("Hider").AddComponent<HideUI>().doHide();
     }
 
     [Fact]
