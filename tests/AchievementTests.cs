@@ -37,19 +37,15 @@ public class AchievementTests : CoreTest
     }
 
     [Fact]
-    public void AnAchievementIsSetOnceStoredAndClearedByAReset()
+    public void AnAchievementIsSetOnceAndClearedByAReset()
     {
         Play();
-        GalaxySettings.SetAchievementDisplayName("achievement_3", "Third");
         Game.m_platformTrophy.unlock(3);
         Game.m_platformTrophy.unlock(3);
         Assert.Single(m_log.FindAll(line => line.StartsWith("Achievement unlocked")));
-        Assert.Contains("Achievement unlocked :Third", m_log);
-        // The service kept it: a new session has it back.
-        GalaxyInstance.Stats().RequestUserStatsAndAchievements();
+        Assert.Contains("Achievement unlocked :achievement_3", m_log);
         Assert.True(Has(3));
         Game.resetAllAchievements();
-        GalaxyInstance.Stats().RequestUserStatsAndAchievements();
         Assert.False(Has(3));
     }
 

@@ -24,16 +24,14 @@ namespace Galaxy.Api
     }
 
     /// <summary>
-    /// Achievements of the signed-in user, answered at once. Set and Clear change the user's copy;
-    /// Store keeps it as the service's, which outlives Shutdown; Request (and every sign-in) takes
-    /// the service's back; Reset clears both.
+    /// Achievements of the signed-in user, answered at once. Set changes the user's copy; Store
+    /// keeps it as the service's, which outlives Shutdown; every sign-in takes the service's back;
+    /// Reset clears both. An achievement's display name is its key.
     /// </summary>
     public interface IStats
     {
-        void RequestUserStatsAndAchievements();
         bool GetAchievement(string name);
         void SetAchievement(string name);
-        void ClearAchievement(string name);
         void StoreStatsAndAchievements();
         void ResetStatsAndAchievements();
         string GetAchievementDisplayName(string name);
@@ -222,13 +220,6 @@ namespace Galaxy.Api
 
         private sealed class StatsApi : IStats
         {
-            public void RequestUserStatsAndAchievements()
-            {
-                CheckSignedIn();
-                s_achievements.Clear();
-                s_achievements.UnionWith(s_storedAchievements);
-            }
-
             public bool GetAchievement(string name)
             {
                 CheckSignedIn();
@@ -239,12 +230,6 @@ namespace Galaxy.Api
             {
                 CheckSignedIn();
                 s_achievements.Add(CheckName(name));
-            }
-
-            public void ClearAchievement(string name)
-            {
-                CheckSignedIn();
-                s_achievements.Remove(CheckName(name));
             }
 
             public void StoreStatsAndAchievements()
@@ -264,7 +249,7 @@ namespace Galaxy.Api
             public string GetAchievementDisplayName(string name)
             {
                 CheckSignedIn();
-                return GalaxySettings.AchievementDisplayName(CheckName(name));
+                return CheckName(name);
             }
 
             private static string CheckName(string name)

@@ -1,7 +1,6 @@
 // Plain stand-in for the GOG Galaxy SDK, a sign-in service: what the host decides about the
 // account, in place of a real one.
 using System;
-using System.Collections.Generic;
 
 namespace Galaxy.Api
 {
@@ -16,26 +15,11 @@ namespace Galaxy.Api
         public static string GameLanguage;
         public static GlobalAuthListener.FailureReason? SignInFailure;
         public static bool Offline;
-        private static readonly Dictionary<string, string> s_achievementNames = new Dictionary<string, string>();
 
         static GalaxySettings()
         {
             Load();
             UnityEngine.PlayerLoop.OnReset += Load;
-        }
-
-        /// <summary>
-        /// The name an achievement shows; without one, its key is shown.
-        /// </summary>
-        public static void SetAchievementDisplayName(string key, string displayName)
-        {
-            s_achievementNames[key] = displayName;
-        }
-
-        internal static string AchievementDisplayName(string key)
-        {
-            string name;
-            return key != null && s_achievementNames.TryGetValue(key, out name) ? name : key;
         }
 
         private static void Load()
@@ -50,7 +34,6 @@ namespace Galaxy.Api
             }
             string offline = Environment.GetEnvironmentVariable("GALAXY_OFFLINE");
             Offline = offline == "1" || string.Equals(offline, "true", StringComparison.OrdinalIgnoreCase);
-            s_achievementNames.Clear();
         }
     }
 }

@@ -1,6 +1,5 @@
 // Plain stand-in for the GOG Galaxy SDK, a sign-in service: only the members the game's scripts
 // call. No network: it answers from what the host set (GalaxySettings) and what was done.
-using System;
 
 namespace Galaxy.Api
 {
@@ -27,45 +26,15 @@ namespace Galaxy.Api
     }
 
     /// <summary>
-    /// A user's id; equal when the numbers are.
+    /// A user's id (the scripts only keep it).
     /// </summary>
-    public sealed class GalaxyID : IEquatable<GalaxyID>
+    public sealed class GalaxyID
     {
         private readonly ulong m_value;
 
         public GalaxyID(ulong value)
         {
             m_value = value;
-        }
-
-        public ulong ToUint64()
-        {
-            return m_value;
-        }
-
-        public bool IsValid()
-        {
-            return m_value != 0;
-        }
-
-        public bool Equals(GalaxyID other)
-        {
-            return !ReferenceEquals(other, null) && other.m_value == m_value;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return Equals(obj as GalaxyID);
-        }
-
-        public override int GetHashCode()
-        {
-            return m_value.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return m_value.ToString();
         }
     }
 }

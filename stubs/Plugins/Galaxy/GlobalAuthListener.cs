@@ -13,13 +13,8 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            Undefined,
-            GalaxyServiceNotAvailable,
-            GalaxyServiceNotSignedIn,
-            ConnectionFailure,
-            NoLicense,
-            InvalidCredentials,
-            GalaxyNotInitialized
+            Undefined = 0,
+            NoLicense = 4
         }
 
         private static readonly List<GlobalAuthListener> s_registered = new List<GlobalAuthListener>();
