@@ -12,22 +12,13 @@ namespace HutongGames.PlayMaker
     /// </summary>
     public class Fsm
     {
-        // A chain of transitions longer than this in one call is taken as a loop and stopped.
-        private const int k_maxTransitionsPerCall = 64;
-
         private readonly MonoBehaviour m_owner;
         private readonly List<FsmState> m_states = new List<FsmState>();
         private FsmState m_activeState;
-        private int m_transitionsThisCall;
 
         public Fsm(MonoBehaviour owner)
         {
             m_owner = owner;
-        }
-
-        public MonoBehaviour Owner
-        {
-            get { return m_owner; }
         }
 
         public GameObject GameObject
@@ -35,24 +26,9 @@ namespace HutongGames.PlayMaker
             get { return m_owner == null ? null : m_owner.gameObject; }
         }
 
-        public FsmState ActiveState
-        {
-            get { return m_activeState; }
-        }
-
         public string ActiveStateName
         {
             get { return m_activeState == null ? null : m_activeState.Name; }
-        }
-
-        public FsmState[] States
-        {
-            get { return m_states.ToArray(); }
-        }
-
-        public bool IsRunning
-        {
-            get { return m_activeState != null; }
         }
 
         public FsmState AddState(string name)
@@ -100,7 +76,6 @@ namespace HutongGames.PlayMaker
             {
                 return;
             }
-            m_transitionsThisCall = 0;
             EnterState(m_states[0]);
         }
 
@@ -122,7 +97,6 @@ namespace HutongGames.PlayMaker
             {
                 return;
             }
-            m_transitionsThisCall = 0;
             foreach (FsmStateAction action in state.ActionList.ToArray())
             {
                 if (!action.Finished)
@@ -153,11 +127,6 @@ namespace HutongGames.PlayMaker
             if (next == null)
             {
                 Debug.LogError("[PlayMaker] State " + state.Name + " has a transition on " + eventName + " to a missing state " + target);
-                return;
-            }
-            if (++m_transitionsThisCall > k_maxTransitionsPerCall)
-            {
-                Debug.LogError("[PlayMaker] Too many transitions in one frame, stopped in state " + state.Name);
                 return;
             }
             ExitState();

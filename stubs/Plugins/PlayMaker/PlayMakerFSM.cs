@@ -3,11 +3,11 @@ using HutongGames.PlayMaker;
 using UnityEngine;
 
 /// <summary>
-/// The host builds the FSM as an editor would: AddState (the first is the start state),
-/// AddAction (creates an action, calls its Reset for its defaults and fills its unset FSM
-/// variables), AddTransition. The FSM enters its first state at Start; disabling leaves the
-/// active state and enabling again restarts from the first state. SendEvent is also reachable
-/// through SendMessage.
+/// The host builds the FSM as an editor would: AddAction (creates an action in its state, the
+/// state made on first use and the first one the start state; calls the action's Reset for its
+/// defaults and fills its unset FSM variables), AddTransition. The FSM enters its first state at
+/// Start; disabling leaves the active state and enabling again restarts from the first state.
+/// SendEvent is also reachable through SendMessage.
 /// </summary>
 public class PlayMakerFSM : MonoBehaviour
 {
@@ -29,16 +29,6 @@ public class PlayMakerFSM : MonoBehaviour
     public string ActiveStateName
     {
         get { return Fsm.ActiveStateName; }
-    }
-
-    public FsmState AddState(string stateName, params FsmStateAction[] actions)
-    {
-        FsmState state = Fsm.AddState(stateName);
-        foreach (FsmStateAction action in actions)
-        {
-            state.AddAction(action);
-        }
-        return state;
     }
 
     public T AddAction<T>(string stateName) where T : FsmStateAction, new()
