@@ -17,7 +17,6 @@ namespace SRDebugger
         internal PropertyInfo m_property;
         internal MethodInfo m_method;
         internal object m_target;
-        internal int m_sort;
         internal int m_index;
 
         public string Category { get; internal set; }
@@ -55,9 +54,8 @@ namespace SRDebugger
     /// Lists the options object's public properties and parameterless methods by category
     /// (System.ComponentModel.CategoryAttribute, else "Default") and display name (any attribute
     /// named DisplayNameAttribute, with a DisplayName property or a Name field, else the member
-    /// name), in category order of first appearance, then by a SortAttribute's SortPriority, then
-    /// in declaration order. Run invokes a method, reads a property, or sets it from text.
-    /// The options object is <see cref="Target"/>: unless the host sets it, the game's
+    /// name), in category order of first appearance, then in declaration order. Run invokes a
+    /// method, reads a property, or sets it from text. The options object is the game's
     /// SROptions.Current, found by reflection since this assembly cannot name the game's.
     /// </summary>
     public static class OptionsPanel
@@ -69,7 +67,7 @@ namespace SRDebugger
             UnityEngine.PlayerLoop.OnReset += () => s_target = null;
         }
 
-        public static object Target
+        private static object Target
         {
             get
             {
@@ -79,7 +77,6 @@ namespace SRDebugger
                 }
                 return s_target;
             }
-            set { s_target = value; }
         }
 
         public static List<OptionEntry> List()
@@ -122,8 +119,6 @@ namespace SRDebugger
                 CategoryAttribute category = (CategoryAttribute)Attribute.GetCustomAttribute(member, typeof(CategoryAttribute));
                 entry.Category = category != null ? category.Category : "Default";
                 entry.DisplayName = ReadAttribute(member, "DisplayNameAttribute", "DisplayName", "Name") as string ?? member.Name;
-                object sort = ReadAttribute(member, "SortAttribute", "SortPriority", "SortPriority");
-                entry.m_sort = sort is int ? (int)sort : 0;
                 entries.Add(entry);
             }
             List<string> categories = new List<string>();
@@ -138,26 +133,9 @@ namespace SRDebugger
             entries.Sort((a, b) =>
             {
                 int c = categories.IndexOf(a.Category).CompareTo(categories.IndexOf(b.Category));
-                if (c == 0)
-                {
-                    c = a.m_sort.CompareTo(b.m_sort);
-                }
                 return c != 0 ? c : a.m_index.CompareTo(b.m_index);
             });
             return entries;
-        }
-
-        public static List<string> Categories()
-        {
-            List<string> categories = new List<string>();
-            foreach (OptionEntry e in List())
-            {
-                if (!categories.Contains(e.Category))
-                {
-                    categories.Add(e.Category);
-                }
-            }
-            return categories;
         }
 
         /// <summary>

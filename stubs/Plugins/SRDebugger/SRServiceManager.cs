@@ -7,7 +7,7 @@ using System.Reflection;
 namespace SRF.Service
 {
     /// <summary>
-    /// One instance per service type. GetService returns the registered one or creates it from
+    /// One instance per service type. GetService returns the one made before or creates it from
     /// the service type itself when it is a concrete class, else from the one concrete class of
     /// the service's assembly that implements it.
     /// </summary>
@@ -36,15 +36,6 @@ namespace SRF.Service
             return s_services.ContainsKey(typeof(T));
         }
 
-        public static void RegisterService<T>(T service) where T : class
-        {
-            if (service == null)
-            {
-                throw new ArgumentNullException("service");
-            }
-            s_services[typeof(T)] = service;
-        }
-
         private static Type FindImplementation(Type serviceType)
         {
             if (!serviceType.IsAbstract && !serviceType.IsInterface)
@@ -58,7 +49,7 @@ namespace SRF.Service
                 {
                     if (found != null)
                     {
-                        throw new InvalidOperationException("SRServiceManager: " + serviceType.Name + " has more than one implementation; register one");
+                        throw new InvalidOperationException("SRServiceManager: " + serviceType.Name + " has more than one implementation");
                     }
                     found = type;
                 }
