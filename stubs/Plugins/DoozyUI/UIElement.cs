@@ -7,13 +7,12 @@ using UnityEngine.EventSystems;
 namespace DoozyUI
 {
     /// <summary>
-    /// A panel of the UI, known to UIManager by its elementName (and elementCategory). Shown means
-    /// its GameObject is active. Showing it selects its selectedButton in the EventSystem.
+    /// A panel of the UI, known to UIManager by its elementName. Shown means its GameObject is
+    /// active. Showing it selects its selectedButton in the EventSystem.
     /// </summary>
     public class UIElement : MonoBehaviour
     {
         public string elementName;
-        public string elementCategory;
 
         /// <summary>The object selected when the element is shown (gamepad navigation starts there).</summary>
         public GameObject selectedButton;

@@ -68,10 +68,10 @@ namespace DoozyUI
 
         // ---- elements ----------------------------------------------------------------------
 
-        /// <summary>Shows every element of that name (and category, when given).</summary>
-        public static void ShowUiElement(string elementName, string elementCategory = null, bool instantAction = false)
+        /// <summary>Shows every element of that name.</summary>
+        public static void ShowUiElement(string elementName, bool instantAction = false)
         {
-            List<UIElement> found = FindElements(elementName, elementCategory);
+            List<UIElement> found = FindElements(elementName);
             if (found.Count == 0)
             {
                 Debug.LogWarning("DoozyUI: no element " + elementName);
@@ -82,10 +82,10 @@ namespace DoozyUI
             }
         }
 
-        /// <summary>Hides every element of that name (and category, when given).</summary>
-        public static void HideUiElement(string elementName, string elementCategory = null, bool instantAction = false)
+        /// <summary>Hides every element of that name.</summary>
+        public static void HideUiElement(string elementName, bool instantAction = false)
         {
-            List<UIElement> found = FindElements(elementName, elementCategory);
+            List<UIElement> found = FindElements(elementName);
             if (found.Count == 0)
             {
                 Debug.LogWarning("DoozyUI: no element " + elementName);
@@ -110,29 +110,29 @@ namespace DoozyUI
             return names;
         }
 
-        private static List<UIElement> FindElements(string elementName, string elementCategory)
+        private static List<UIElement> FindElements(string elementName)
         {
-            return UIElement.All.FindAll(e => e.elementName == elementName
-                && (string.IsNullOrEmpty(elementCategory) || e.elementCategory == elementCategory));
+            return UIElement.All.FindAll(e => e.elementName == elementName);
         }
 
         // ---- clicks ------------------------------------------------------------------------
 
         /// <summary>
         /// Sends a click: raises OnButtonClick with the name, then hides the hideElements and shows
-        /// the showElements, closes the notification the sender sits in, and selects selectAfter.
-        /// Unless ignoreLocks, nothing is sent while buttonClicksDisabled, nor a Back while the back
-        /// button is disabled. instantAction is accepted for the callers: there are no animations.
+        /// the showElements, and closes the notification the sender sits in. Nothing is sent while
+        /// buttonClicksDisabled, nor a Back while the back button is disabled. instantAction,
+        /// ignoreLocks and selectAfter are accepted for the callers, which pass false, false and
+        /// null: there are no animations.
         /// </summary>
         public static void SendButtonClick(string buttonName, bool instantAction = false, bool ignoreLocks = false,
             UIButton sender = null, string[] showElements = null, string[] hideElements = null, GameObject selectAfter = null)
         {
-            if (!ignoreLocks && buttonClicksDisabled)
+            if (buttonClicksDisabled)
             {
                 Debug.Log("DoozyUI: clicks disabled, " + buttonName + " not sent");
                 return;
             }
-            if (!ignoreLocks && s_backButtonDisabled && buttonName == BackButtonName)
+            if (s_backButtonDisabled && buttonName == BackButtonName)
             {
                 Debug.Log("DoozyUI: back button disabled");
                 return;
@@ -143,14 +143,14 @@ namespace DoozyUI
             {
                 foreach (string name in hideElements)
                 {
-                    HideUiElement(name, null, instantAction);
+                    HideUiElement(name, instantAction);
                 }
             }
             if (showElements != null)
             {
                 foreach (string name in showElements)
                 {
-                    ShowUiElement(name, null, instantAction);
+                    ShowUiElement(name, instantAction);
                 }
             }
             if (sender != null)
@@ -161,10 +161,6 @@ namespace DoozyUI
                     notification.HideNotification(instantAction);
                 }
             }
-            if (selectAfter != null)
-            {
-                Select(selectAfter);
-            }
         }
 
         // ---- notifications -----------------------------------------------------------------
@@ -172,27 +168,27 @@ namespace DoozyUI
         /// <summary>A notification from its prefab, without texts.</summary>
         public static UINotification ShowNotification(GameObject notificationPrefab, float lifetime, bool addToNotificationQueue, Action hideCallback)
         {
-            return Open(notificationPrefab, lifetime, addToNotificationQueue, null, null, false, null, hideCallback);
+            return Open(notificationPrefab, addToNotificationQueue, null, null, false, null, hideCallback);
         }
 
         /// <summary>A notification from its prefab with a title.</summary>
         public static UINotification ShowNotification(GameObject notificationPrefab, float lifetime, bool addToNotificationQueue, string title, Action hideCallback)
         {
-            return Open(notificationPrefab, lifetime, addToNotificationQueue, title, null, false, null, hideCallback);
+            return Open(notificationPrefab, addToNotificationQueue, title, null, false, null, hideCallback);
         }
 
         /// <summary>A notification from its prefab with a title, a message and an icon.</summary>
         public static UINotification ShowNotification(GameObject notificationPrefab, float lifetime, bool addToNotificationQueue, string title, string message, Sprite icon, Action hideCallback)
         {
-            return Open(notificationPrefab, lifetime, addToNotificationQueue, title, message, true, icon, hideCallback);
+            return Open(notificationPrefab, addToNotificationQueue, title, message, true, icon, hideCallback);
         }
 
         /// <summary>
         /// Makes a copy of the prefab beside it (same parent), fills it, and shows it, or, when
-        /// queued behind a notification already shown, keeps it hidden until that one closes. A
-        /// lifetime above 0 closes it after that many seconds; 0 or less keeps it until closed.
+        /// queued behind a notification already shown, keeps it hidden until that one closes. It
+        /// stays until closed: the callers give a lifetime of 0 or -1, which closes nothing.
         /// </summary>
-        private static UINotification Open(GameObject prefab, float lifetime, bool queue, string title, string message, bool setIcon, Sprite icon, Action hideCallback)
+        private static UINotification Open(GameObject prefab, bool queue, string title, string message, bool setIcon, Sprite icon, Action hideCallback)
         {
             if (prefab == null)
             {
@@ -209,7 +205,7 @@ namespace DoozyUI
                 Debug.LogWarning("DoozyUI: notification prefab " + prefab.name + " has no UINotification");
                 notification = copy.AddComponent<UINotification>();
             }
-            notification.Fill(title, message, setIcon, icon, lifetime, hideCallback);
+            notification.Fill(title, message, setIcon, icon, hideCallback);
             if (wait)
             {
                 s_queue.Add(notification);

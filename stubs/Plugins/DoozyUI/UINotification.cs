@@ -1,7 +1,6 @@
 // Replacement for the DoozyUI package: UINotification, the component of a notification prefab
 // (title, message, icon, buttons), only the members the game's scripts call.
 using System;
-using System.Collections;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,7 +26,6 @@ namespace DoozyUI
         public Image m_icon;
 
         [NonSerialized] private Action m_hideCallback;
-        [NonSerialized] private float m_lifetime;
         [NonSerialized] private bool m_hidden;
 
         internal bool IsHidden { get { return m_hidden; } }
@@ -55,9 +53,8 @@ namespace DoozyUI
             UIManager.NotificationClosed(this);
         }
 
-        internal void Fill(string title, string message, bool setIcon, Sprite icon, float lifetime, Action hideCallback)
+        internal void Fill(string title, string message, bool setIcon, Sprite icon, Action hideCallback)
         {
-            m_lifetime = lifetime;
             m_hideCallback = hideCallback;
             if (title != null)
             {
@@ -78,10 +75,6 @@ namespace DoozyUI
         {
             gameObject.SetActive(true);
             Debug.Log("DoozyUI: notification " + name + " shown");
-            if (m_lifetime > 0f)
-            {
-                StartCoroutine(CloseAfter(m_lifetime));
-            }
         }
 
         /// <summary>The notification a transform sits in, or null.</summary>
@@ -96,12 +89,6 @@ namespace DoozyUI
                 }
             }
             return null;
-        }
-
-        private IEnumerator CloseAfter(float seconds)
-        {
-            yield return new WaitForSeconds(seconds);
-            HideNotification();
         }
 
         private static void WriteText(GameObject target, string text)
