@@ -7,10 +7,11 @@ namespace DigitalRubyShared
 {
     /// <summary>
     /// One per game, made on first use on its own object that survives scene loads. Touches come
-    /// from the host, not from UnityEngine.Input (the scripts read no touches there, so the Unity
-    /// stand-in has none): the host calls AddTouch (or Tap) and the touches queued are given to the
-    /// gestures, in order, at this component's next Update. The host names the object under the
-    /// finger, as it knows its scene; a gesture with a PlatformSpecificView only sees touches on it.
+    /// from the host, not from UnityEngine.Input (whose touches the host feeds apart, for
+    /// CollisionGrid, which reads them there): the host calls AddTouch (or Tap) and the touches
+    /// queued are given to the gestures, in order, at this component's next Update. The host names
+    /// the object under the finger, as it knows its scene; a gesture with a PlatformSpecificView
+    /// only sees touches on it.
     /// </summary>
     public class FingersScript : MonoBehaviour
     {
@@ -40,11 +41,6 @@ namespace DigitalRubyShared
             }
         }
 
-        public IList<GestureRecognizer> Gestures
-        {
-            get { return m_gestures.AsReadOnly(); }
-        }
-
         public bool AddGesture(GestureRecognizer gesture)
         {
             if (gesture == null || m_gestures.Contains(gesture))
@@ -71,7 +67,7 @@ namespace DigitalRubyShared
         /// </summary>
         public void AddTouch(int id, float x, float y, TouchPhase phase, GameObject target = null)
         {
-            m_queued.Enqueue(new GestureTouch(id, x, y, x, y, phase, target));
+            m_queued.Enqueue(new GestureTouch(id, x, y, phase, target));
         }
 
         /// <summary>
@@ -96,14 +92,9 @@ namespace DigitalRubyShared
         {
             GestureTouch previous;
             bool wasDown = m_down.TryGetValue(touch.Id, out previous);
-            if (wasDown)
+            if (wasDown && touch.Target == null)
             {
-                touch.PreviousX = previous.X;
-                touch.PreviousY = previous.Y;
-                if (touch.Target == null)
-                {
-                    touch.Target = previous.Target;
-                }
+                touch.Target = previous.Target;
             }
             GestureRecognizer[] gestures = m_gestures.ToArray();
             switch (touch.TouchPhase)

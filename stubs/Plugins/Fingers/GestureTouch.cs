@@ -13,18 +13,14 @@ namespace DigitalRubyShared
         public int Id;
         public float X;
         public float Y;
-        public float PreviousX;
-        public float PreviousY;
         public TouchPhase TouchPhase;
         public GameObject Target;
 
-        public GestureTouch(int id, float x, float y, float previousX, float previousY, TouchPhase touchPhase, GameObject target)
+        public GestureTouch(int id, float x, float y, TouchPhase touchPhase, GameObject target)
         {
             Id = id;
             X = x;
             Y = y;
-            PreviousX = previousX;
-            PreviousY = previousY;
             TouchPhase = touchPhase;
             Target = target;
         }

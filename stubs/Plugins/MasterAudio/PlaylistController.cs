@@ -25,9 +25,6 @@ namespace DarkTonic.MasterAudio
         /// <summary>The playlists this controller can play (the host fills them when it builds the scene).</summary>
         public List<Playlist> m_playlists = new List<Playlist>();
 
-        /// <summary>This controller's own volume; it plays at this times MasterAudio.PlaylistMasterVolume.</summary>
-        public float m_playlistVolume = 1f;
-
         /// <summary>Raised with the clip name each time a song starts.</summary>
         public event Action<string> SongChanged;
 
@@ -42,8 +39,6 @@ namespace DarkTonic.MasterAudio
         public string CurrentSongName { get { return m_currentSong; } }
 
         public bool IsPlaying { get { return m_currentSong != null; } }
-
-        public float EffectiveVolume { get { return m_playlistVolume * MasterAudio.PlaylistMasterVolume; } }
 
         /// <summary>Plays a playlist from its first song.</summary>
         public void StartPlaylist(string playlistName)

@@ -149,7 +149,6 @@ namespace Rewired
             public static Keyboard Keyboard { get { return s_controllers.m_keyboard; } }
             public static Mouse Mouse { get { return s_controllers.m_mouse; } }
             public static CustomController Touch { get { return s_controllers.m_touch; } }
-            public static Controller LastActiveController { get { return s_controllers.m_lastActive; } }
 
             /// <summary>Presses an action on the keyboard.</summary>
             public static void Press(string action)

@@ -1,4 +1,4 @@
-// Stands in for Unity's Application, Screen, QualitySettings and SystemInfo (headless; the host sets the screen size).
+// Stands in for Unity's Application, Screen, QualitySettings and SystemInfo (headless; the screen is 1920 by 1080).
 using System;
 using System.IO;
 
@@ -43,24 +43,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static int s_width = 1920;
-        static int s_height = 1080;
-
-        public static int width { get { return s_width; } }
-        public static int height { get { return s_height; } }
-
-        // Host: the size of the (headless) screen.
-        public static void SetSize(int width, int height)
-        {
-            s_width = width;
-            s_height = height;
-        }
-
-        internal static void Clear()
-        {
-            s_width = 1920;
-            s_height = 1080;
-        }
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
     }
 
     public static class QualitySettings

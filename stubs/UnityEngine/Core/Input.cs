@@ -16,9 +16,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -32,14 +30,11 @@ namespace UnityEngine
         static readonly bool[] s_up = new bool[Buttons];
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
         static readonly Dictionary<string, float> s_axesFrame = new Dictionary<string, float>();
-        static Vector3 s_mousePosition;
-        static Vector3 s_mousePositionFrame;
 
         sealed class TouchState
         {
             internal int m_id;
             internal Vector2 m_position;
-            internal Vector2 m_lastPosition;
             internal TouchPhase m_phase;
             internal bool m_fed;
         }
@@ -55,7 +50,6 @@ namespace UnityEngine
             float v;
             return s_axesFrame.TryGetValue(axisName, out v) ? v : 0f;
         }
-        public static Vector3 mousePosition { get { return s_mousePositionFrame; } }
         public static int touchCount { get { return s_touches.Length; } }
         public static Touch GetTouch(int index) { return s_touches[index]; }
 
@@ -82,8 +76,6 @@ namespace UnityEngine
         // Axes named "Mouse ..." (Mouse ScrollWheel, Mouse X, Mouse Y) are deltas: the value lasts one frame. Others stay.
         public static void SetAxis(string axisName, float value) { s_axes[axisName] = value; }
 
-        public static void SetMousePosition(Vector3 position) { s_mousePosition = position; }
-
         // A touch of that finger at that position in that phase next frame; untouched fingers go Stationary, ended ones vanish.
         public static void SetTouch(int fingerId, Vector2 position, TouchPhase phase)
         {
@@ -92,15 +84,12 @@ namespace UnityEngine
             {
                 t = new TouchState();
                 t.m_id = fingerId;
-                t.m_lastPosition = position;
                 s_touchFeed.Add(t);
             }
             t.m_position = position;
             t.m_phase = phase;
             t.m_fed = true;
         }
-
-        public static void ClearTouches() { s_touchFeed.Clear(); }
 
         internal static void BeginFrame()
         {
@@ -120,7 +109,6 @@ namespace UnityEngine
                     s_axes.Remove(a.Key);
                 }
             }
-            s_mousePositionFrame = s_mousePosition;
             List<Touch> touches = new List<Touch>();
             foreach (TouchState t in s_touchFeed.ToArray())
             {
@@ -136,11 +124,8 @@ namespace UnityEngine
                 Touch touch = new Touch();
                 touch.fingerId = t.m_id;
                 touch.position = t.m_position;
-                touch.deltaPosition = t.m_position - t.m_lastPosition;
                 touch.phase = t.m_phase;
-                touch.tapCount = 1;
                 touches.Add(touch);
-                t.m_lastPosition = t.m_position;
                 t.m_fed = false;
             }
             s_touches = touches.ToArray();
@@ -154,7 +139,6 @@ namespace UnityEngine
             }
             s_axes.Clear();
             s_axesFrame.Clear();
-            s_mousePosition = s_mousePositionFrame = Vector3.zero;
             s_touchFeed.Clear();
             s_touches = new Touch[0];
         }

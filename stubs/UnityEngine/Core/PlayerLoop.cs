@@ -90,14 +90,6 @@ namespace UnityEngine
             return Object.IsNull(gameObject) ? null : gameObject.RootScene.m_name;
         }
 
-        public static void RunFrames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                RunFrame();
-            }
-        }
-
         // The whole world back to new: objects (no messages), scenes and their registry, time, input, settings.
         public static void Reset()
         {
@@ -107,7 +99,6 @@ namespace UnityEngine
             Time.Clear();
             Input.Clear();
             Application.Clear();
-            Screen.Clear();
             Random.Clear();
             s_inFrame = false;
             s_quitRequested = false;

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float time { get { return (float)(s_inFixedStep ? s_fixedTime : s_time); } }
         public static float deltaTime { get { return s_inFixedStep ? s_fixedDeltaTime : s_deltaTime; } }
         public static float unscaledTime { get { return (float)s_unscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_deltaTime; } }
         public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
         public static int frameCount { get { return s_frameCount; } }
         public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value > 0f ? value : 0.02f; } }

@@ -181,15 +181,12 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
-        Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_sizeDelta = new Vector2(100f, 100f);
         Vector2 m_pivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform() { }
 
         public Vector2 anchorMin { get { return m_anchorMin; } set { m_anchorMin = value; } }
-        public Vector2 anchorMax { get { return m_anchorMax; } set { m_anchorMax = value; } }
-        public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
         public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
         // The anchored position is kept as the x and y of the local position.
         public Vector2 anchoredPosition

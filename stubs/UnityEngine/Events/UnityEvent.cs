@@ -27,11 +27,6 @@ namespace UnityEngine.Events
             m_listeners.RemoveAll(l => l.Equals(listener));
         }
 
-        public void RemoveAllListeners()
-        {
-            m_listeners.Clear();
-        }
-
         /// <summary>A copy, so listeners added or removed during Invoke take effect next time.</summary>
         protected Delegate[] Snapshot()
         {
