@@ -38,7 +38,7 @@ public class DialogTests : CoreTest
     }
 
     [Fact]
-    public void AnotherLanguageLoadsItsOwnDialogsAndOnlyLogsAMissingCutsceneFile()
+    public void AnotherLanguageShowsItsOwnDialogsAndCutsceneLines()
     {
         System.Environment.SetEnvironmentVariable("GALAXY_GAME_LANGUAGE", "german");
         try
@@ -52,7 +52,12 @@ public class DialogTests : CoreTest
         Play();
         Run("dialog 1", 2);
         Assert.Equal("Ein zweiter Dialog, eine Zeile lang.", Line().text);
-        Assert.Equal(new[] { "Text Asset Text/gercine_enc not found" }, m_errors);
+        Run("cutscene 3");
+        m_host.Engine("cmd 7 1");
+        m_host.Engine("cinetext 2 128 70 0");
+        m_host.Frames(1);
+        Assert.Equal("Eine Tür gleitet auf und kalte Luft strömt herein. ", Game.m_cineBottomText.text);
+        Assert.Empty(m_errors);
     }
 
     [Fact]
