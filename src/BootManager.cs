@@ -119,9 +119,9 @@ public class BootManager : MonoBehaviour
 	IEnumerator fadeToBlack()
 	{
 		m_fadeDone = false;
-		// Find returns null if the object is absent, and GetComponent would then throw before the
-		// check.
-		Image fadeImage = GameObject.Find("RainFadeImage").GetComponent<Image>();
+		// Find returns null if the object is absent; the fade is then skipped.
+		GameObject fadeObject = GameObject.Find("RainFadeImage");
+		Image fadeImage = fadeObject ? fadeObject.GetComponent<Image>() : null;
 		if (fadeImage)
 		{
 			float fadeColor = 0.0f;
@@ -144,7 +144,8 @@ public class BootManager : MonoBehaviour
 	}
 	IEnumerator fadeIn()
 	{
-		Image fadeImage = GameObject.Find("RainFadeImage").GetComponent<Image>();
+		GameObject fadeObject = GameObject.Find("RainFadeImage");
+		Image fadeImage = fadeObject ? fadeObject.GetComponent<Image>() : null;
 		if (fadeImage)
 		{
 			float fadeColor = 1.0f;

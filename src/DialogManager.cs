@@ -123,7 +123,7 @@ public class DialogManager : MonoBehaviour
                     else if (l_val == 0xEAE9)
                         l_color = Color.green;
                     else
-                        l_color = new Color((float)(l_val & 0xFF), (float)((l_val >> 8) & 0xFF), (float)((l_val >> 16) & 0xFF));
+                        l_color = new Color((l_val & 0xFF) / 255f, ((l_val >> 8) & 0xFF) / 255f, ((l_val >> 16) & 0xFF) / 255f);
                 }
             }
             // Text that has no closing BREAK_B is still added as a final line. Empty trailing text
@@ -156,7 +156,7 @@ public class DialogManager : MonoBehaviour
 
     void setText(int dialogId, int textId)
     {
-        if (m_uiText)
+        if (m_uiText && textId < m_dialogs[dialogId].m_lines.Count)
         {
             m_uiText.SetActive(true);
             m_uiText.GetComponentInChildren<TMPro.TextMeshProUGUI>().SetText(m_dialogs[dialogId].m_lines[textId].m_text);

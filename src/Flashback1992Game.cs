@@ -2201,20 +2201,20 @@ public class Flashback1992Game : Singleton<Flashback1992Game>
         {
             currentDifficulty = forcedDifficulty;
         }
-        // Writes the level to every difficulty up to the given one. For example, Normal updates
-        // Easy and Normal, and Difficult updates all three.
+        // Raises the level of every difficulty up to the given one, never lowering it. For example,
+        // Normal updates Easy and Normal, and Difficult updates all three.
         for (int i = 0; i<=(int)currentDifficulty ; i++)
         {
             switch (i)
             {
                 case (int)OptionsManager.DifficultyLevels.Easy:
-                    Singleton<OptionsManager>.Instance.SetKey("Level_Max_Easy", levelMax);
+                    Singleton<OptionsManager>.Instance.SetKey("Level_Max_Easy", Mathf.Max(levelMax, Singleton<OptionsManager>.Instance.GetKey<int>("Level_Max_Easy")));
                     break;
                 case (int)OptionsManager.DifficultyLevels.Normal:
-                    Singleton<OptionsManager>.Instance.SetKey("Level_Max_Normal", levelMax);
+                    Singleton<OptionsManager>.Instance.SetKey("Level_Max_Normal", Mathf.Max(levelMax, Singleton<OptionsManager>.Instance.GetKey<int>("Level_Max_Normal")));
                     break;
                 case (int)OptionsManager.DifficultyLevels.Difficult:
-                    Singleton<OptionsManager>.Instance.SetKey("Level_Max_Hard", levelMax);
+                    Singleton<OptionsManager>.Instance.SetKey("Level_Max_Hard", Mathf.Max(levelMax, Singleton<OptionsManager>.Instance.GetKey<int>("Level_Max_Hard")));
                     break;
             }
         }
@@ -2283,7 +2283,7 @@ public class Flashback1992Game : Singleton<Flashback1992Game>
     {
         m_gunAction = false;
 
-        if (m_classicTouchInput && CollisionGrid.Instance != null)
+        if (!m_classicTouchInput && CollisionGrid.Instance != null)
         {
             CollisionGrid.Instance.resetAll();
         }

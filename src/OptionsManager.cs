@@ -738,8 +738,8 @@ public class OptionsManager : Singleton<OptionsManager>
                     string name = reader.Read<string>();
                     string type = reader.Read<string>();
 
-                    // A saved name with no matching option is logged and its value is not read, so
-                    // the entries after it are misread.
+                    // A saved name with no matching option is logged and its value skipped, so the
+                    // entries after it stay aligned.
                     OptionItem item = findOption(name);
 
                     if (item != null)
@@ -791,11 +791,19 @@ public class OptionsManager : Singleton<OptionsManager>
                     else
                     {
                         Debug.LogError("Option " + name + " not found!");
+                        if (type == typeof(int).ToString())
+                            reader.Read<int>();
+                        else if (type == typeof(float).ToString())
+                            reader.Read<float>();
+                        else if (type == typeof(bool).ToString())
+                            reader.Read<bool>();
                     }
 
                 }
             }
 
+
+            reader.Dispose();
 
             // Values just loaded are not counted as changes, so they are not saved again straight
             // away.

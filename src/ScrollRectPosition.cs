@@ -52,8 +52,8 @@ public class ScrollRectPosition : MonoBehaviour {
             m_id = obj.transform.GetSiblingIndex();
             m_count = scroll.content.transform.childCount;
             // Index over last index: with 5 children, item 2 gives 2/4 = 0.5. A single child
-            // divides 0 by 0.
-            scroll.horizontalNormalizedPosition = ((float)m_id) / ((float)(m_count-1));
+            // stays at 0.
+            scroll.horizontalNormalizedPosition = m_count > 1 ? ((float)m_id) / ((float)(m_count-1)) : 0f;
         }
         else {
             Debug.LogError( obj.name + "does not have a RectTransform");

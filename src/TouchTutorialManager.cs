@@ -192,6 +192,7 @@ public class TouchTutorialItem {
         } else {
             if (force == true) {
                 m_tutorialObject.SetActive(false);
+                m_scheduleForHide = false;
             } else {
                 // A normal hide only sets a flag; the manager deactivates the object when the
                 // animation loops.

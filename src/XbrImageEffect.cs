@@ -11,6 +11,11 @@ public class XbrImageEffect : MonoBehaviour
         m_material = new Material(m_xbrShader);
     }
 
+    void OnDestroy()
+    {
+        Destroy(m_material);
+    }
+
     /// <summary>
     /// Unity won't call this as a camera callback, so callers must invoke it.
     /// </summary>

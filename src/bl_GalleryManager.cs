@@ -175,7 +175,8 @@ public class bl_GalleryManager : MonoBehaviour
             }
         }
 
-        if (m_zoomButton)
+        // Left alone while an unlock runs, so its disabled zoom button cannot start a second one.
+        if (m_zoomButton && m_interactionEnabled)
         {
             if (m_selectedItem)
             {
@@ -291,9 +292,18 @@ public class bl_GalleryManager : MonoBehaviour
     {
         m_FullIcon.sprite = ico;
         m_TextName.text = mName;
-        UIManager.ShowUiElement("Options_GalleryPreview");
-        UIManager.HideUiElement("Options_Gallery");
-        UIManager.HideUiElement("SettingsMenu");
+        if (show)
+        {
+            UIManager.ShowUiElement("Options_GalleryPreview");
+            UIManager.HideUiElement("Options_Gallery");
+            UIManager.HideUiElement("SettingsMenu");
+        }
+        else
+        {
+            UIManager.HideUiElement("Options_GalleryPreview");
+            UIManager.ShowUiElement("Options_Gallery");
+            UIManager.ShowUiElement("SettingsMenu");
+        }
         UIManager.EnableBackButton();
     }
 

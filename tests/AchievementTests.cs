@@ -49,6 +49,19 @@ public class AchievementTests : CoreTest
         Assert.False(Has(3));
     }
 
+    [Fact]
+    public void ADuplicateManagerLeavesTheKeptOneSignedIn()
+    {
+        Play();
+        GalaxyManager kept = GalaxyManager.Instance;
+        new UnityEngine.GameObject("Galaxy copy").AddComponent<GalaxyManager>();
+        m_host.Frames(2);
+        Assert.Same(kept, GalaxyManager.Instance);
+        Assert.True(kept.IsSignedIn(true));
+        Game.m_platformTrophy.unlock(3);
+        Assert.True(Has(3));
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

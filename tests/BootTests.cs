@@ -32,4 +32,16 @@ public class BootTests : GameTest
         Assert.True(maxAlpha >= 1f);
         Assert.NotNull(Game);
     }
+
+    [Fact]
+    public void BootGoesOnWithoutTheFadeImage()
+    {
+        while (GameObject.Find("RainFadeImage") == null)
+        {
+            m_host.Frames(1);
+        }
+        Object.DestroyImmediate(GameObject.Find("RainFadeImage"));
+        Boot();
+        Assert.NotNull(Game);
+    }
 }

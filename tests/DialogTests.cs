@@ -35,6 +35,9 @@ public class DialogTests : CoreTest
         Assert.Null(Line());
         Assert.Equal(-1, EngineInt("dialog"));
         Assert.Equal(0, EngineInt("state"));
+        // Any other COLOR value is the bytes red, green, blue.
+        Run("dialog 1", 2);
+        Assert.Equal(new Color(1f, 128 / 255f, 0f), Line().color);
     }
 
     [Fact]

@@ -122,13 +122,16 @@ public class GalleryTests : ExtrasTest
         Assert.Equal("2", gallery.m_textCredits.text);
 
         m_host.Click("Button_Zoom");
+        m_host.Frames(1);
+        m_host.Click("Button_Zoom");
         m_host.Frames(25);
         Assert.Equal(1, Options.GetKey<int>("Gallery_Credits"));
         Assert.True(Options.GetKey<bool>("Gallery_Mural"));
         Assert.Equal(new List<string> { "Options_GalleryPreview" }, UIManager.GetVisibleUIElementElementNames().FindAll(n => n.StartsWith("Options")));
         Assert.Equal("Mural", Get<Text>("Options_GalleryPreview/Name").text);
         Assert.Equal("Mural", gallery.m_FullIcon.sprite.name);
-        m_host.Click("Button_GalleryPreviewBack");
+        gallery.ClosetFullWindow();
+        Assert.Equal(new List<string> { "Options_Gallery" }, UIManager.GetVisibleUIElementElementNames().FindAll(n => n.StartsWith("Options")));
         Assert.Equal("Mural", Icon("Gallery_Mural"));
     }
 

@@ -124,7 +124,7 @@ public class MenuTests : MenuTest
     public void LevelButtonAsksOnceAndContinueStartsThatLevelAndRecordsIt()
     {
         Boot();
-        Options.SetKey("Level_Max_Normal", 3);
+        Options.SetKey("Level_Max_Normal", 5);
         m_host.Click("Button_Levels");
         m_host.Click("Button_Level3");
         Assert.Equal("Start level\n\"Level four\"", Text("ChangeLevelUI/Title"));
@@ -139,6 +139,8 @@ public class MenuTests : MenuTest
         m_host.Click("ButtonLevel_Continue");
         m_host.Frames(2);
         Assert.Equal(new[] { "0", "3" }, new[] { EngineState()["state"], EngineState()["level"] });
+        // An earlier level raises the easier maxima and lowers none.
+        Assert.Equal(new[] { 3, 5 }, new[] { Options.GetKey<int>("Level_Max_Easy"), Options.GetKey<int>("Level_Max_Normal") });
     }
 
     [Fact]

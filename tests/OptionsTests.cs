@@ -83,7 +83,10 @@ public class OptionsTests : MenuTest
     public void LoadLogsTypeAndNameMismatchesAsCodedAndAppliesTheRest()
     {
         ES2Writer writer = ES2Writer.Create(new ES2Settings());
-        writer.Write(4);
+        writer.Write(5);
+        writer.Write("Gallery_Gone");
+        writer.Write("System.Boolean");
+        writer.Write(true);
         writer.Write("Rewind_mode");
         writer.Write("System.Int32");
         writer.Write(5);
@@ -101,6 +104,7 @@ public class OptionsTests : MenuTest
         Boot();
         Assert.Equal(new[]
         {
+            "Option Gallery_Gone not found!",
             "Mismatch type System.Int32 for option Rewind_mode. Expected type :System.Boolean",
             "Unknow type System.String for option Graphics_Bloom",
             "Option x not found!"

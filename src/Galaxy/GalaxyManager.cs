@@ -74,8 +74,12 @@ namespace Galaxy
 
 		private void OnDestroy()
 		{
-			GalaxyInstance.Shutdown(true);
-            Instance = null;
+			// Only the kept instance shuts the SDK down; a removed duplicate leaves it running.
+			if (Instance == this)
+			{
+				GalaxyInstance.Shutdown(true);
+				Instance = null;
+			}
             Destroy(this);
 		}
 
@@ -92,6 +96,7 @@ namespace Galaxy
 			if(authListener != null)
 			{
 				authListener.Dispose();
+				authListener = null;
 			}
 		}
 
