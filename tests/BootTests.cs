@@ -36,7 +36,7 @@ public class BootTests : GameTest
     [Fact]
     public void BootGoesOnWithoutTheFadeImage()
     {
-        while (GameObject.Find("RainFadeImage") == null)
+        for (int i = 0; i < 300 && GameObject.Find("RainFadeImage") == null; i++)
         {
             m_host.Frames(1);
         }
